@@ -5,7 +5,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Security.AccessControl;
-using CS.Codes.Common;
 /// <summary>
 /// Special attack: it costs one super ammo if the player has any, or else treasure, then fires in
 /// two waves and cools down.

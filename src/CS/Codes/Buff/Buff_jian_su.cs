@@ -1,13 +1,11 @@
 using UnityEngine;
 
 using CS.Codes.Util;
-using CS.Codes.Bean.Enemy;
 using CS.Codes.Bean.Ammo;
 using CS.Codes.Actor;
 using CS.Codes.Model;
 using CS.Codes.Manager;
 using CS.Codes.Config;
-using CS.Codes.Cmd.Impl;
 using CS.Codes.Scene;
 
 

@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using CS.Codes.Util;
-using CS.Codes.Bean.Enemy;
 using CS.Codes.Bean.Ammo;
 using CS.Codes.Actor;
 using CS.Codes.Model;
 using CS.Codes.Manager;
 using CS.Codes.Config;
-using CS.Codes.Cmd.Impl;
 using CS.Codes.Scene;
 
 namespace CS.Codes.Buff

@@ -6,7 +6,6 @@ using CS.Codes.Manager;
 using CS.Codes.Model;
 using CS.Codes.Bean.Weapon;
 using CS.Codes.AI;
-using CS.Codes.Bean.Actor;
 using CS.Codes.Config;
 using CS.Codes.Actor;
 using CS.Codes.Other;

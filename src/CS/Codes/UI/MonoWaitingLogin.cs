@@ -1,5 +1,4 @@
 using CS.Codes.Model;
-using CS.Codes.Net.Protocol;
 using CS.Codes.Scene;
 using UnityEngine;
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using CS.Codes.Config;
 using CS.Codes.Model;
 using UnityEngine;
-using CS.Codes.Net.Resolver;
 using Object = System.Object;
 using CS.Codes.Manager;
-using CS.Codes.Net.Protocol;
 
 namespace CS.Codes.UI
 {

@@ -1,4 +1,3 @@
-using CS.Codes.Net.Protocol;
 using UnityEngine;
 
 namespace CS.Codes.UI

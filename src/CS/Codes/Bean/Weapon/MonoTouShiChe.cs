@@ -6,7 +6,6 @@ using CS.Codes.Model;
 using CS.Codes.Config;
 using CS.Codes.UI;
 using CS.Codes.Manager;
-using CS.Codes.Cmd.Impl;
 using CS.Codes.Scene;
 
 namespace CS.Codes.Bean.Weapon

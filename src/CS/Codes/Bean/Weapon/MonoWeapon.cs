@@ -7,7 +7,6 @@ using CS.Codes.Bean.Ammo;
 using CS.Codes.Config;
 using CS.Codes.UI;
 using CS.Codes.Model;
-using CS.Codes.Cmd.Impl;
 using CS.Codes.Scene;
 
 namespace CS.Codes.Bean.Weapon
