@@ -97,7 +97,7 @@ namespace UnityEngine
 					{
 						ParameterInfo[] ps = m.GetParameters();
 						if (ps.Length == 1 && value != null && ps[0].ParameterType.IsInstanceOfType(value)) { chosen = m; break; }
-						if (chosen == null || (ps.Length == 0 && value == null)) chosen = m;
+						if (chosen == null || (ps.Length == 0 && value == null && chosen.GetParameters().Length != 0)) chosen = m;
 					}
 					if (chosen == null) continue;
 					received = true;
