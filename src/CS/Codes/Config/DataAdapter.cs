@@ -47,24 +47,12 @@ namespace CS.Codes.Config
 
 		public int[] intArrayOf(string key)
 		{
-			string[] arr = stringArrayOf(key);
-			int[] result = new int[arr.Length];
-			for (int i = 0; i < arr.Length; i++)
-			{
-				result[i] = ToInt(arr[i]);
-			}
-			return result;
+			return Array.ConvertAll(stringArrayOf(key), ToInt);
 		}
 
 		public float[] floatArrayOf(string key)
 		{
-			string[] arr = stringArrayOf(key);
-			float[] result = new float[arr.Length];
-			for (int i = 0; i < arr.Length; i++)
-			{
-				result[i] = ToFloat(arr[i]);
-			}
-			return result;
+			return Array.ConvertAll(stringArrayOf(key), ToFloat);
 		}
 
 		public string[] stringArrayOf(string key)
