@@ -62,6 +62,9 @@ namespace CS.Codes.Scene{
 			SelfModel.GetInstance ().isGameOver = false;
 			SelfModel.GetInstance ().isMouseFight = true;
 			FightLevelModel.GetInstance().damageRate=1;
+			// Each bonus round pays and shows only its own rewards.
+			MouseFightLevelModel.GetInstance().totalMoney=0;
+			MouseFightLevelModel.GetInstance().totalTreasure=0;
 
 			startTime = Time.time;
 			isAllMonsterCreate=false;

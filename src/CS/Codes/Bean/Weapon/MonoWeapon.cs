@@ -311,7 +311,7 @@ namespace CS.Codes.Bean.Weapon
 
         protected virtual void Fire()
         {
-            GameLevel.currWeapon.aimProjector.Hide();
+            aimProjector.Hide();
             // Parks the loaded model out of view again after launch.
             goAmmo.transform.localPosition = new Vector3(10000, 10000, 10000);
         }
