@@ -37,6 +37,7 @@ static class Program
 		Engine.Run(frames);
 
 		Console.WriteLine("frames: " + frames + ", scene: " + Application.loadedLevelName);
+		Console.WriteLine("objects: " + string.Join(", ", Engine.Roots.ConvertAll(o => o.name)));
 		Console.WriteLine("errors: " + Engine.Errors.Count);
 		foreach (Exception e in Engine.Errors) Console.WriteLine(e);
 		return Engine.Errors.Count > 0 ? 1 : 0;

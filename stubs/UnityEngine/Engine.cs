@@ -18,6 +18,9 @@ namespace UnityEngine
 		public static List<Exception> Errors = new List<Exception>();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+
+		// The root objects alive now, the scene's and those kept across loads, for a host to list.
+		public static List<GameObject> Roots => objects.FindAll(o => o.transform.parent == null && !o.isAsset && !o.destroyed);
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
