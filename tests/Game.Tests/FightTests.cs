@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CS.Codes.Actor;
 using CS.Codes.Bean.Weapon;
 using CS.Codes.Buff;
+using CS.Codes.Config;
 using CS.Codes.Model;
 using CS.Codes.Scene;
 using CS.Codes.UI;
@@ -18,6 +20,78 @@ namespace Game.Tests
         static SelfModel Self => SelfModel.GetInstance();
         static int Hp => FightLevelModel.GetInstance().hp;
         static bool AllAttack => Enemies.All(e => e.state == MonoActor.ActorState.attack);
+
+        protected override void BuildScene(string name)
+        {
+            if (name == "LevelLoading") BuildLoading<LevelLoading>();
+            if (name == "GameLevel") BuildLevel();
+        }
+
+        static void BuildLevel()
+        {
+            // Panels reached through GetInstance start before the level, which calls them in its Start.
+            Make<MonoFightInfoPanel>();
+            MakeEnemyPanels();
+            Make<MonoSuperAmmoPanel>();
+            Make<MonoFightGuidePanel>();
+            Make<MonoStoryPanel>();
+            Make<MonoMouseExplainPanel>();
+            Make<MonoLevelTopRightPanel>();
+            Make<MonoPauseSelectPanel>();
+            MonoDropPanel drop = Make<MonoDropPanel>();
+            drop.dropItemPrefab = Template<MonoDropItem>();
+            drop.dropScorePrefab = Template<MonoScoreItem>();
+            MonoWinResultPanel win = Make<MonoWinResultPanel>();
+            for (int i = 0; i < 7; i++) win.listStar.Add(new GameObject("star"));
+            MonoLoseResultPanel lose = Make<MonoLoseResultPanel>();
+            for (int i = 0; i < 7; i++) lose.listTrans.Add(new GameObject("entry").transform);
+
+            GameLevel level = Make<GameLevel>();
+            level.headInfoPrefab = Template<MonoHeadInfo>();
+            (level.dragAreaPanel, level.weaponCoolDownPanel, level.selectAmmoPanel, level.line, level.aimProjector) = WeaponPanels();
+        }
+
+        /// <summary>What MonoLevelItem.ItemClickHandler hands over, then the loading scene.</summary>
+        static MonoBehaviour StartLoading(int sceneId)
+        {
+            GameLevel.currSceneCfg = CfgScenes.GetInstance().GetById(sceneId);
+            GameLevel.currWeaponCfg = CfgWeapon.GetInstance().GetById(10001);
+            GameLevel.weaponPosition = GameLevel.currSceneCfg.vector3Of("weapon_pos");
+            return BuildLoading<LevelLoading>();
+        }
+
+        /// <summary>Loads the level and runs until its scene has started.</summary>
+        static void PlayLevel(int sceneId)
+        {
+            StartLoading(sceneId);
+            RunUntil(() => GameLevel.inst != null);
+        }
+
+        /// <summary>The ammo ids on the in-fight ammo strip, in order.</summary>
+        static int[] Strip()
+        {
+            var ids = new List<int>();
+            foreach (Transform t in GameLevel.currWeapon.selectAmmoPanel.grid.transform) ids.Add(t.GetComponent<MonoAmmoItem>().id);
+            return ids.ToArray();
+        }
+
+        /// <summary>A finger pressed on the weapon and dragged down by pull (0..1 of the span), sideways so as to
+        /// turn it by yaw degrees (towards +x when positive).</summary>
+        static void Pull(float pull, float yaw = 0)
+        {
+            MonoWeapon w = GameLevel.currWeapon;
+            Vector2 from = w.oldScreenPoint;
+            float dy = pull * w.maxPullDisY;
+            Vector2 to = from + new Vector2(-(float)Math.Tan(yaw * Mathf.Deg2Rad) * Math.Max(dy, 1), -dy);
+            Touch(TouchPhase.Began, from);
+            Touch(TouchPhase.Moved, to);
+        }
+
+        static void Release()
+        {
+            Touch(TouchPhase.Ended, Input.touches[0].position);
+            Input.SetTouches();
+        }
 
         [Fact]
         public void LevelLoading_BuildsMapWeaponAndEquippedAutoWeapon_ThenLoadsTheLevel()

@@ -1,4 +1,3 @@
-using CS.Codes.Model;
 using CS.Codes.UI;
 using CS.Codes.UI.Bean;
 using UnityEngine;
@@ -6,83 +5,35 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The GameHall panels the handlers under test reach, each started (most hide in Start).</summary>
-    public abstract class HallPanelsTest : GameTest
-    {
-        protected static SelfModel Self => SelfModel.GetInstance();
-        protected MonoTopPanel top;
-        protected MonoTipsPanel tips;
-        protected MonoNineGridBoxPanel grid;
-        protected MonoShopPanel shop;
-        protected MonoShopGoodsBuyPanel buy;
-
-        // A prefab: an active object kept under a hidden holder, so its clones come out live.
-        protected static GameObject Template<T>() where T : Component
-        {
-            GameObject holder = new GameObject("prefabs");
-            holder.SetActive(false);
-            return Make<T>(holder.transform).gameObject;
-        }
-
-        protected void BuildHall()
-        {
-            Self.InitFromMemory("tester");
-            top = Make<MonoTopPanel>();
-            tips = Make<MonoTipsPanel>();
-            Make<MonoBottomPanel>();
-            Make<MonoLevelPanel>().itemPrefab = Template<MonoLevelItem>();
-            Make<MonoWeaponAmmoPanel>();
-            Make<MonoAutoWeaponPanel>();
-            shop = Make<MonoShopPanel>();
-            shop.itemPrefab = Template<MonoShopGoodsItem>();
-            buy = Make<MonoShopGoodsBuyPanel>();
-            grid = Make<MonoNineGridBoxPanel>();
-            for (int i = 0; i < 9; i++)
-            {
-                Transform box = new GameObject("box" + i).transform;
-                box.parent = grid.transform;
-                box.localPosition = new Vector3(100 * (i % 3), 100 * (i / 3), 0);
-                grid.listTrans.Add(box);
-                grid.listSprite.Add(Make<UISprite>(box));
-                grid.listSpriteFg.Add(Make<UISprite>(box));
-                grid.listLbl.Add(Make<UILabel>(box));
-            }
-            Engine.Step();
-        }
-
-        protected static T[] Items<T>(Transform grid) where T : Component => grid.GetComponentsInChildren<T>();
-    }
-
-    public class HallShopTests : HallPanelsTest
+    public class HallShopTests : HallTest
     {
         [Fact]
         public void Fruition_ShowsProgress_AndAwardIsClaimedOnce()
         {
-            BuildHall();
-            MonoFruitionPanel panel = Make<MonoFruitionPanel>();
-            panel.itemPrefab = Template<MonoFruitionItem>();
-            Engine.Step();
-            Self.RecordFruitionCountTypeKillMonster(3);
+            self.InitFromMemory("tester");
+            EnterHall();
+            self.RecordFruitionCountTypeKillMonster(3);
             MonoFruitionPanel.Open();
+            var panel = Find<MonoFruitionPanel>();
 
-            MonoFruitionItem[] items = Items<MonoFruitionItem>(panel.transGrid);
-            Assert.Equal(3, items.Length);
+            var items = Items<MonoFruitionItem>(panel.transGrid);
+            Assert.Equal(3, items.Count);
             Assert.Equal("消灭怪物3/3", items[0].lblDesc.text);
             Assert.True(items[0].goBtnGetAward.isEnabled);
             Assert.Equal("获得星星0/3", items[1].lblDesc.text);
             Assert.False(items[1].goBtnGetAward.isEnabled);
 
             Click(items[0], "GetAwardClick");
-            Assert.Equal(1100, Self.gold);
-            Assert.Equal("1100", top.goldLbl.text);
+            Assert.Equal(1100, self.gold);
+            Assert.Equal("1100", Find<MonoTopPanel>().goldLbl.text);
             Assert.Equal("1/3", panel.lblInfo.text);
             Assert.False(items[0].goBtnGetAward.isEnabled);
 
             // The claim is saved: after a reload the row stays claimed and the gold stays paid.
-            Self.InitFromMemory("tester");
+            self.InitFromMemory("tester");
             MonoFruitionPanel.Close();
             MonoFruitionPanel.Open();
-            Assert.Equal(1100, Self.gold);
+            Assert.Equal(1100, self.gold);
             Assert.False(items[0].goBtnGetAward.isEnabled);
             Assert.Equal("1/3", panel.lblInfo.text);
         }
@@ -90,23 +41,26 @@ namespace Game.Tests
         [Fact]
         public void Shop_BuysGoldAndForceWithCrystals()
         {
-            BuildHall();
-            Self.force = 20;
+            self.InitFromMemory("tester");
+            EnterHall();
+            self.force = 20;
             MonoShopPanel.Open();
-            MonoShopGoodsItem[] items = Items<MonoShopGoodsItem>(shop.transGrid);
-            Assert.Equal(3, items.Length);
+            var items = Items<MonoShopGoodsItem>(Find<MonoShopPanel>().transGrid);
+            Assert.Equal(3, items.Count);
+            var buy = Find<MonoShopGoodsBuyPanel>();
+            var top = Find<MonoTopPanel>();
 
             Click(items[0], "BuyBtnClickHandle");
             Assert.True(buy.gameObject.activeSelf);
             Assert.Equal("10", buy.lblCost.text);
             Click(buy, "BtnClickHandle");
-            Assert.Equal((2000, 90), (Self.gold, Self.treasure));
+            Assert.Equal((2000, 90), (self.gold, self.treasure));
             Assert.Equal("2000", top.goldLbl.text);
             Assert.False(buy.gameObject.activeSelf);
 
             Click(items[2], "BuyBtnClickHandle");
             Click(buy, "BtnClickHandle");
-            Assert.Equal((70, 85), (Self.force, Self.treasure));
+            Assert.Equal((70, 85), (self.force, self.treasure));
             Assert.Equal("70/100", top.forceLbl.text);
             Assert.Equal(85, PlayerPrefs.GetInt("testertreasure"));
             Assert.Equal(70, PlayerPrefs.GetInt("testerforce"));
@@ -115,14 +69,15 @@ namespace Game.Tests
         [Fact]
         public void Shop_TooFewCrystals_BuysNothing()
         {
-            BuildHall();
-            Self.treasure = 4;
+            self.InitFromMemory("tester");
+            EnterHall();
+            self.treasure = 4;
             MonoShopPanel.Open();
-            Click(Items<MonoShopGoodsItem>(shop.transGrid)[2], "BuyBtnClickHandle");
-            Click(buy, "BtnClickHandle");
-            Assert.Equal((4, 100), (Self.treasure, Self.force));
-            Assert.Contains("水晶不足", tips.textLbl.text);
-            Assert.False(buy.gameObject.activeSelf);
+            Click(Items<MonoShopGoodsItem>(Find<MonoShopPanel>().transGrid)[2], "BuyBtnClickHandle");
+            Click(Find<MonoShopGoodsBuyPanel>(), "BtnClickHandle");
+            Assert.Equal((4, 100), (self.treasure, self.force));
+            Assert.Contains("水晶不足", Find<MonoTipsPanel>().textLbl.text);
+            Assert.False(Shown<MonoShopGoodsBuyPanel>());
         }
 
         [Fact]
@@ -135,15 +90,15 @@ namespace Game.Tests
 
             panel.musicBar.sliderValue = 0.4f;
             panel.SendMessage("OnThumbMove", 0.4f);
-            Assert.Equal((0.4f, 0.4f), (AudioListener.volume, Self.gameVolume));
+            Assert.Equal((0.4f, 0.4f), (AudioListener.volume, self.gameVolume));
             Assert.False(panel.silentCheckBox.isChecked);
 
             panel.silentCheckBox.isChecked = true;
             panel.SendMessage("OnCheckboxClick", true);
-            Assert.Equal((0f, 0f), (AudioListener.volume, Self.gameVolume));
+            Assert.Equal((0f, 0f), (AudioListener.volume, self.gameVolume));
             panel.silentCheckBox.isChecked = false;
             panel.SendMessage("OnCheckboxClick", false);
-            Assert.Equal((0.4f, 0.4f), (AudioListener.volume, Self.gameVolume));
+            Assert.Equal((0.4f, 0.4f), (AudioListener.volume, self.gameVolume));
 
             panel.musicBar.sliderValue = 0f;
             panel.SendMessage("OnThumbMove", 0f);
@@ -158,40 +113,35 @@ namespace Game.Tests
         [Fact]
         public void RemindAndWelcome_ButtonsLeadWhereTheySay()
         {
-            BuildHall();
-            MonoRemindPanel remind = Make<MonoRemindPanel>();
-            MonoWelcomPanel welcome = Make<MonoWelcomPanel>();
-            TweenTransform tween = welcome.gameObject.AddComponent<TweenTransform>();
-            tween.eventReceiver = welcome.gameObject;
-            tween.callWhenFinished = "OnTweenOver";
-            tween.enabled = false;
-            Engine.Step();
+            self.InitFromMemory("tester");
+            EnterHall();
+            var remind = Find<MonoRemindPanel>();
 
             MonoLevelPanel.Open();
             remind.SetPanelInfo(3);
             Assert.Equal("您的体力不够了", remind.lblTitle.text);
             Click(remind, "NineBoxBtnOnClick");
-            Assert.False(remind.gameObject.activeSelf);
-            Assert.False(MonoLevelPanel.go.activeSelf);
-            Assert.True(grid.gameObject.activeSelf);
+            Assert.False(Shown<MonoRemindPanel>());
+            Assert.False(Shown<MonoLevelPanel>());
+            Assert.True(Shown<MonoNineGridBoxPanel>());
 
             remind.SetPanelInfo(1);
             Assert.Equal("点击去商城，补充金币", remind.lblShop.text);
             Click(remind, "ShopBtnOnClick");
-            Assert.False(remind.gameObject.activeSelf);
-            Assert.True(shop.gameObject.activeSelf);
+            Assert.False(Shown<MonoRemindPanel>());
+            Assert.True(Shown<MonoShopPanel>());
 
             remind.SetPanelInfo(2);
             Click(remind, "BackBtnOnClick");
-            Assert.False(remind.gameObject.activeSelf);
+            Assert.False(Shown<MonoRemindPanel>());
 
             // The welcome panel tweens in; its button tweens it out, and it hides at the end.
             MonoWelcomPanel.Open();
             Engine.Run(40);
-            Assert.True(welcome.gameObject.activeSelf);
-            Click(welcome, "BtnClick");
+            Assert.True(Shown<MonoWelcomPanel>());
+            Click(Find<MonoWelcomPanel>(), "BtnClick");
             Engine.Run(40);
-            Assert.False(welcome.gameObject.activeSelf);
+            Assert.False(Shown<MonoWelcomPanel>());
         }
     }
 }

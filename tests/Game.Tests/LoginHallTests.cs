@@ -11,12 +11,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The hall scene as the tests build it: every panel the hall holds, item templates under an
-    /// inactive holder (so their clones are live), GameHall last so its Start finds the panels started.
+    /// The hall scene as the tests build it: every panel the hall holds, item prefabs from the kit's
+    /// Template (so their clones are live), GameHall last so its Start finds the panels started.
     /// Every level load is recorded; loading GameHall builds the hall.
     /// </summary>
     public abstract class HallTest : GameTest
     {
+        protected static SelfModel self => SelfModel.GetInstance();
+
         protected readonly List<string> loaded = new List<string>();
 
         protected HallTest()
@@ -45,36 +47,42 @@ namespace Game.Tests
         void BuildHall()
         {
             new GameObject("Main Camera").AddComponent<Camera>();
-            Transform prefabs = new GameObject("prefabs").transform;
-            prefabs.gameObject.SetActive(false);
             Add(Make<MonoTopPanel>());
             Add(Make<MonoBottomPanel>());
             var chapters = Add(Make<MonoChapterPanel>());
             for (int i = 0; i < 2; i++) chapters.listChapterItem.Add(Make<MonoChapterItem>(chapters.transform));
-            var levelItem = Make<MonoLevelItem>(prefabs);
-            for (int i = 0; i < 3; i++) levelItem.listStarY.Add(Blank(levelItem.transform));
-            Add(Make<MonoLevelPanel>()).itemPrefab = levelItem.gameObject;
-            Add(Make<MonoAutoWeaponPanel>()).autoWeaponPrefab = Make<MonoAutoWeaponItem>(prefabs).gameObject;
+            GameObject levelItem = Template<MonoLevelItem>();
+            for (int i = 0; i < 3; i++) levelItem.GetComponent<MonoLevelItem>().listStarY.Add(Blank(levelItem.transform));
+            Add(Make<MonoLevelPanel>()).itemPrefab = levelItem;
+            Add(Make<MonoAutoWeaponPanel>()).autoWeaponPrefab = Template<MonoAutoWeaponItem>();
             Add(Make<MonoAutoWeaponBuyPanel>());
             var ammo = Add(Make<MonoWeaponAmmoPanel>());
-            ammo.weaponItemPrefab = Make<MonoWeaponItem>(prefabs).gameObject;
-            ammo.ammoItemPrefab = Make<MonoWeaponAmmoItem>(prefabs).gameObject;
+            ammo.weaponItemPrefab = Template<MonoWeaponItem>();
+            ammo.ammoItemPrefab = Template<MonoWeaponAmmoItem>();
             Add(Make<MonoWeaponAmmoBuyPanel>()).eventReceiver = ammo.gameObject;
-            Add(Make<MonoShopPanel>()).itemPrefab = Make<MonoShopGoodsItem>(prefabs).gameObject;
+            Add(Make<MonoShopPanel>()).itemPrefab = Template<MonoShopGoodsItem>();
+            Add(Make<MonoShopGoodsBuyPanel>());
             var nine = Add(Make<MonoNineGridBoxPanel>());
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < 9; i++) // three rows of three boxes, 100 apart
             {
-                nine.listTrans.Add(Blank(nine.transform).transform);
-                nine.listSprite.Add(Make<UISprite>(nine.transform));
-                nine.listSpriteFg.Add(Make<UISprite>(nine.transform));
-                nine.listLbl.Add(Make<UILabel>(nine.transform));
+                Transform box = Blank(nine.transform).transform;
+                box.localPosition = new Vector3(100 * (i % 3), 100 * (i / 3), 0);
+                nine.listTrans.Add(box);
+                nine.listSprite.Add(Make<UISprite>(box));
+                nine.listSpriteFg.Add(Make<UISprite>(box));
+                nine.listLbl.Add(Make<UILabel>(box));
             }
-            Add(Make<MonoFruitionPanel>()).itemPrefab = Make<MonoFruitionItem>(prefabs).gameObject;
-            Add(Make<MonoActivityPanel>()).smallGamePrefab = Make<MonoSmallGameItem>(prefabs).gameObject;
+            Add(Make<MonoFruitionPanel>()).itemPrefab = Template<MonoFruitionItem>();
+            Add(Make<MonoActivityPanel>()).smallGamePrefab = Template<MonoSmallGameItem>();
             Add(Make<MonoConfigSetPanel>());
             Add(Make<MonoRemindPanel>());
             Add(Make<MonoTipsPanel>());
             Add(Make<MonoGuideRewardPanel>());
+            var welcome = Add(Make<MonoWelcomPanel>()).gameObject;
+            var slide = welcome.AddComponent<TweenTransform>(); // slides it in and out, calling OnTweenOver at each end
+            slide.eventReceiver = welcome;
+            slide.callWhenFinished = "OnTweenOver";
+            slide.enabled = false;
             Add(Make<GameHall>());
         }
 
@@ -91,8 +99,6 @@ namespace Game.Tests
 
     public class LoginHallTests : HallTest
     {
-        SelfModel self => SelfModel.GetInstance();
-
         MonoLogin BuildLogin()
         {
             MonoLogin login = Make<MonoLogin>();

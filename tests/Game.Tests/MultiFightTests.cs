@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CS.Codes.Actor;
 using CS.Codes.Bean.Weapon;
-using CS.Codes.Manager;
 using CS.Codes.Model;
 using CS.Codes.Scene;
 using CS.Codes.UI;
@@ -12,27 +11,22 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MultiFightTests : ModeFightTest
+    public class MultiFightTests : FightScene
     {
         GameMultiLevel level;
         MonoMultiFightEndPanel end;
 
-        void BuildScene(string scene)
+        protected override void BuildScene(string scene)
         {
-            new GameObject("Main Camera").AddComponent<Camera>();
-            if (scene == "MultiLevelLoading")
-            {
-                Make<MonoLoadingPanel>();
-                Make<MultiLevelLoading>();
-            }
+            if (scene == "MultiLevelLoading") BuildLoading<MultiLevelLoading>();
             else if (scene == "GameMultiLevel")
             {
                 level = Make<GameMultiLevel>();
                 level.headInfoPrefab = Template<MonoHeadInfo>();
-                FillWeaponPanels(GameMultiLevel.currWeapon1, level.dragAreaPanel1, level.weaponCoolDownPanel1, level.selectAmmoPanel1);
-                FillWeaponPanels(GameMultiLevel.currWeapon2, level.dragAreaPanel2, level.weaponCoolDownPanel2, level.selectAmmoPanel2);
-                Fill(level.multiHpPanel1);
-                Fill(level.multiHpPanel2);
+                (level.dragAreaPanel1, level.weaponCoolDownPanel1, level.selectAmmoPanel1, level.line1, level.aimProjector1) = WeaponPanels();
+                (level.dragAreaPanel2, level.weaponCoolDownPanel2, level.selectAmmoPanel2, level.line2, level.aimProjector2) = WeaponPanels();
+                level.multiHpPanel1 = Make<MonoMultiHpPanel>();
+                level.multiHpPanel2 = Make<MonoMultiHpPanel>();
                 Make<MonoBloodPanel>();
                 end = Make<MonoMultiFightEndPanel>();
             }
@@ -54,11 +48,10 @@ namespace Game.Tests
             Engine.Step();
             MonoActivityPanel.Open();
             Assert.Equal("双人对战游戏规则", activity.smallGameNameLbl.text);
-            Engine.SceneBuilder = BuildScene;
             Click(activity, "StartBtnOnClick");
             Engine.Step();
             Assert.Equal("MultiLevelLoading", Application.loadedLevelName);
-            StepUntil(() => Application.loadedLevelName == "GameMultiLevel", 30);
+            RunUntil(() => Application.loadedLevelName == "GameMultiLevel", 30);
         }
 
         static MonoWeapon WeaponOf(MonoActor enemy) => enemy.aimPlayerId == 1 ? GameMultiLevel.currWeapon1 : GameMultiLevel.currWeapon2;
@@ -76,8 +69,8 @@ namespace Game.Tests
             Assert.Equal(20008, w2.currAmmoCfg.intOf("id"));
 
             // The first row comes twice, one enemy in front of each player.
-            var enemies = GameManager.GetInstance().listEnemy;
-            StepUntil(() => enemies.Count == 2, 5);
+            var enemies = Enemies;
+            RunUntil(() => enemies.Count == 2, 5);
             MonoActor e1 = enemies.Single(e => e.aimPlayerId == 1), e2 = enemies.Single(e => e.aimPlayerId == 2);
             Assert.Equal(new Vector3(6, 0, 14), e1.transform.position);
             Assert.Equal(new Vector3(-6, 0, 14), e2.transform.position);
@@ -85,17 +78,17 @@ namespace Game.Tests
             Assert.Equal(2, w2.playerId);
 
             // Player 1 kills his enemy once it attacks; the kill is his.
-            StepUntil(() => e1.state == MonoActor.ActorState.attack, 150);
+            RunUntil(() => e1.state == MonoActor.ActorState.attack, 150);
             Shoot(w1, e1.transform.position);
-            StepUntil(() => e1.IsDead, 60);
+            RunUntil(() => e1.IsDead, 60);
             Assert.Equal(1, e1.belongPlayerId);
-            StepUntil(() => !enemies.Contains(e1), 60);
+            RunUntil(() => !enemies.Contains(e1), 60);
             MultiFightLevelModel model = MultiFightLevelModel.GetInstance();
             Assert.Equal(e1.score, model.killMonsterScore1);
             Assert.Equal(0, model.killMonsterScore2);
 
             // Player 2 does not fight: his enemies wear his hp down, which ends the match.
-            StepUntil(() => end.gameObject.activeSelf, 30 * 30);
+            RunUntil(() => end.gameObject.activeSelf, 30 * 30);
             Assert.Equal(0, model.hp2);
             Assert.True(model.hp1 > 0);
             Assert.Equal("0%", level.multiHpPanel2.lbl.text);
@@ -114,7 +107,7 @@ namespace Game.Tests
         public void TwoPlayerFightEndsWhenEveryEnemyIsGone()
         {
             StartTwoPlayerFight();
-            var enemies = GameManager.GetInstance().listEnemy;
+            var enemies = Enemies;
             Engine.Step();
             // Each player shoots the enemies that attack him, with no more than one shell in the air for each.
             var shotAt = new Dictionary<MonoActor, float>();

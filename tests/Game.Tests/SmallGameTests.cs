@@ -9,35 +9,32 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SmallGameTests : HallPanelsTest
+    public class SmallGameTests : HallTest
     {
         [Fact]
         public void Activity_ShowsRules_AndStartsTheChosenGame()
         {
-            BuildHall();
-            MonoActivityPanel panel = Make<MonoActivityPanel>();
-            panel.smallGamePrefab = Template<MonoSmallGameItem>();
-            Engine.Step();
-            string loaded = null;
-            Engine.SceneBuilder = name => loaded = name;
+            self.InitFromMemory("tester");
+            EnterHall();
+            var panel = Find<MonoActivityPanel>();
 
             MonoActivityPanel.Open();
-            MonoSmallGameItem[] items = Items<MonoSmallGameItem>(panel.smallGameTransGrid);
-            Assert.Equal(2, items.Length);
+            var items = Items<MonoSmallGameItem>(panel.smallGameTransGrid);
+            Assert.Equal(2, items.Count);
             items[1].gameObject.SendMessage("OnClick");
             Assert.Equal("九宫格游戏规则", panel.smallGameNameLbl.text);
             Assert.Equal("翻开格子获得奖励\n每次翻开都要消耗金币或水晶", panel.smallGameDesLbl.text);
             Assert.Equal((0.4f, 1f), (items[0].smallGameIcon.alpha, items[1].smallGameIcon.alpha));
             Click(panel, "StartBtnOnClick");
-            Assert.False(panel.gameObject.activeSelf);
-            Assert.True(grid.gameObject.activeSelf);
+            Assert.False(Shown<MonoActivityPanel>());
+            Assert.True(Shown<MonoNineGridBoxPanel>());
 
             // Reopened, the first game (the two-player fight) is selected and starts its loading scene.
             MonoActivityPanel.Open();
             Assert.Equal("双人对战游戏规则", panel.smallGameNameLbl.text);
             Click(panel, "StartBtnOnClick");
             Engine.Step();
-            Assert.Equal("MultiLevelLoading", loaded);
+            Assert.Equal(new[] { "GameHall", "MultiLevelLoading" }, loaded);
             Assert.Equal(1, GameMultiLevel.currSceneCfg.intOf("id"));
             Assert.Equal(10001, GameMultiLevel.currWeaponCfg.intOf("id"));
         }
@@ -48,11 +45,11 @@ namespace Game.Tests
             int have;
             switch (row.intOf("type"))
             {
-                case 1: return Self.gold;
-                case 2: return Self.treasure;
-                case 3: return Self.force;
-                case 4: return Self.GetAmmoNumById(row.intOf("goods_id"));
-                default: Self.dictGoods.TryGetValue(row.intOf("goods_id"), out have); return have;
+                case 1: return self.gold;
+                case 2: return self.treasure;
+                case 3: return self.force;
+                case 4: return self.GetAmmoNumById(row.intOf("goods_id"));
+                default: self.dictGoods.TryGetValue(row.intOf("goods_id"), out have); return have;
             }
         }
 
@@ -66,11 +63,13 @@ namespace Game.Tests
         [Fact]
         public void NineGrid_RefreshStartOpenQuitBack()
         {
-            BuildHall();
+            self.InitFromMemory("tester");
+            EnterHall();
+            var grid = Find<MonoNineGridBoxPanel>();
             UnityEngine.Random.InitState(2);   // a deal where no pick before the last draws the rare prize (which ends the round)
             MonoNineGridBoxPanel.Open();
             Click(grid, "RefreshBtnClickHandle");
-            Assert.Equal(500, Self.gold);
+            Assert.Equal(500, self.gold);
             Assert.True(grid.startBtn.isEnabled);
             Assert.DoesNotContain(grid.listLbl, l => l.text == "");
 
@@ -88,40 +87,42 @@ namespace Game.Tests
             for (int i = 0; i < 9; i++)
             {
                 var held = RewardRows().ToDictionary(r => r.stringOf("name"), Held);
-                int g = Self.gold, t = Self.treasure;
+                int g = self.gold, t = self.treasure;
                 Click(grid, "GridBox" + i + "ClidkHandle");
                 DataAdapter row = RewardRows().Find(r => r.stringOf("name") == grid.listLbl[i].text);
                 int kind = row.intOf("type"), num = row.intOf("num");
-                Assert.Equal(g - gold[i] + (kind == 1 ? num : 0), Self.gold);
-                Assert.Equal(t - crystals[i] + (kind == 2 ? num : 0), Self.treasure);
+                Assert.Equal(g - gold[i] + (kind == 1 ? num : 0), self.gold);
+                Assert.Equal(t - crystals[i] + (kind == 2 ? num : 0), self.treasure);
                 if (kind > 2) Assert.Equal(held[row.stringOf("name")] + num, Held(row));
-                Assert.Contains(row.stringOf("name"), tips.textLbl.text);
+                Assert.Contains(row.stringOf("name"), Find<MonoTipsPanel>().textLbl.text);
             }
-            Assert.Equal(Self.gold, PlayerPrefs.GetInt("testergold"));
+            Assert.Equal(self.gold, PlayerPrefs.GetInt("testergold"));
             Engine.Run(60);
             Assert.True(grid.refreshBtn.isEnabled);
             Assert.False(grid.quitBtn.isEnabled);
 
             Click(grid, "BackBtnClickHandle");
-            Assert.False(grid.gameObject.activeSelf);
-            Assert.True(MonoLevelPanel.go.activeSelf);
+            Assert.False(Shown<MonoNineGridBoxPanel>());
+            Assert.True(Shown<MonoLevelPanel>());
         }
 
         [Fact]
         public void NineGrid_TooLittleGold_RefusesRefreshAndPick_QuitRevealsTheRest()
         {
-            BuildHall();
+            self.InitFromMemory("tester");
+            EnterHall();
+            var grid = Find<MonoNineGridBoxPanel>();
             MonoNineGridBoxPanel.Open();
-            Self.gold = 499;
+            self.gold = 499;
             Click(grid, "RefreshBtnClickHandle");
-            Assert.Equal(499, Self.gold);
+            Assert.Equal(499, self.gold);
             Assert.False(grid.startBtn.isEnabled);
-            Assert.Contains("没有足够的金币", tips.textLbl.text);
+            Assert.Contains("没有足够的金币", Find<MonoTipsPanel>().textLbl.text);
 
             Click(grid, "StartBtnClickHandle");
-            Self.gold = 9;
+            self.gold = 9;
             Click(grid, "GridBox0ClidkHandle");
-            Assert.Equal(("", 9), (grid.listLbl[0].text, Self.gold));
+            Assert.Equal(("", 9), (grid.listLbl[0].text, self.gold));
 
             Click(grid, "QuitBtnClickHandle");
             Assert.DoesNotContain(grid.listLbl, l => l.text == "");

@@ -18,13 +18,14 @@ namespace Game.Tests
     /// </summary>
     public abstract class GameTest : IDisposable
     {
+        static readonly Assembly game = typeof(CS.Codes.Scene.GameStart).Assembly;
         static readonly Dictionary<FieldInfo, object> statics = new Dictionary<FieldInfo, object>();
 
         static GameTest()
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt"));
             Animator.stateTags[4] = "attack";
-            foreach (Type t in typeof(CS.Codes.Scene.GameStart).Assembly.GetTypes())
+            foreach (Type t in game.GetTypes())
             {
                 if (t.ContainsGenericParameters) continue;
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
@@ -71,6 +72,17 @@ namespace Game.Tests
             return c;
         }
 
+        /// <summary>
+        /// A prefab of the scene: a live component kept under an inactive holder, so that the
+        /// copies the game instantiates come out active.
+        /// </summary>
+        protected static GameObject Template<T>() where T : Component
+        {
+            GameObject holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            return Make<T>(holder.transform).gameObject;
+        }
+
         protected static void Fill(Component c)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -80,7 +92,8 @@ namespace Game.Tests
                 object v = null;
                 if (t == typeof(GameObject)) v = Child(c, f.Name);
                 else if (t == typeof(Transform)) v = Child(c, f.Name).transform;
-                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) v = Child(c, f.Name).AddComponent(t);
+                // A field typed as one of the game's scripts names another scene object: the test sets it.
+                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != game) v = Child(c, f.Name).AddComponent(t);
                 else if (t == typeof(Texture2D)) v = new Texture2D(1, 1);
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
                 if (v != null) f.SetValue(c, v);

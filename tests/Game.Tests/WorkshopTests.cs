@@ -1,5 +1,4 @@
 using System.Linq;
-using CS.Codes.Model;
 using CS.Codes.UI;
 using UnityEngine;
 using Xunit;
@@ -8,13 +7,12 @@ namespace Game.Tests
 {
     public class WorkshopTests : HallTest
     {
-        SelfModel self => SelfModel.GetInstance();
-
-        MonoAutoWeaponPanel OpenWorkshop()
+        /// <summary>Enters the hall and opens the panel of the bottom tab whose button sends handler.</summary>
+        T OpenTab<T>(string handler) where T : Component
         {
             EnterHall();
-            Click(Find<MonoBottomPanel>(), "AutoWeaponBtnClick");
-            return Find<MonoAutoWeaponPanel>();
+            Click(Find<MonoBottomPanel>(), handler);
+            return Find<T>();
         }
 
         int[] Listed(MonoAutoWeaponPanel panel) =>
@@ -25,7 +23,7 @@ namespace Game.Tests
         {
             self.InitFromMemory("tester");
             self.AddEquipedWeaponBySeries(1, 30101);
-            var panel = OpenWorkshop();
+            var panel = OpenTab<MonoAutoWeaponPanel>("AutoWeaponBtnClick");
             Assert.Equal(new[] { 30101, 30201 }, Listed(panel));
             Click(panel, "LoadBtnClickHandle");
             Assert.Equal(30101, PlayerPrefs.GetInt("testerautoWeapon1Id"));
@@ -64,7 +62,7 @@ namespace Game.Tests
             self.AddEquipedWeaponBySeries(3, 30301);
             self.autoWeapon1Id = 30101;
             self.autoWeapon2Id = 30201;
-            var panel = OpenWorkshop();
+            var panel = OpenTab<MonoAutoWeaponPanel>("AutoWeaponBtnClick");
             Assert.Equal(new[] { 30201, 30101, 30301 }, Listed(panel)); // chapter 2 reached; equipped first
 
             var free = Items<MonoAutoWeaponItem>(panel.weaponTransGrid).Single(i => i.autoWeapCfg.intOf("id") == 30301);
@@ -96,9 +94,7 @@ namespace Game.Tests
         public void AWeaponListsItsAmmoAndAmmoIsBoughtWithGoldOrCrystals()
         {
             self.InitFromMemory("tester");
-            EnterHall();
-            Click(Find<MonoBottomPanel>(), "WeaponAmmoBtnClick");
-            var panel = Find<MonoWeaponAmmoPanel>();
+            var panel = OpenTab<MonoWeaponAmmoPanel>("WeaponAmmoBtnClick");
             var listed = Items<MonoWeaponAmmoItem>(panel.ammoTransGrid);
             Assert.Equal(new[] { 20001, 20002, 20003, 20004, 20005, 20006, 20008 }, listed.Select(i => i.ammoCfg.intOf("id")));
             Assert.Equal("∞", listed[0].lblNum.text);
@@ -123,9 +119,7 @@ namespace Game.Tests
             self.InitFromMemory("tester");
             self.gold = 99;
             self.treasure = 9;
-            EnterHall();
-            Click(Find<MonoBottomPanel>(), "WeaponAmmoBtnClick");
-            var panel = Find<MonoWeaponAmmoPanel>();
+            var panel = OpenTab<MonoWeaponAmmoPanel>("WeaponAmmoBtnClick");
             var remind = Find<MonoRemindPanel>();
 
             Buy(panel, 20002);
