@@ -59,6 +59,7 @@ namespace Game.Tests
         [Fact]
         public void TwoPlayerFightScoresEachPlayerAndEndsWhenOneFalls()
         {
+            SelfModel.GetInstance().isMouseFight = true; // as a bonus round before leaves it
             StartTwoPlayerFight();
             MonoWeapon w1 = GameMultiLevel.currWeapon1, w2 = GameMultiLevel.currWeapon2;
             Assert.IsType<MonoTouShiChe>(w1);

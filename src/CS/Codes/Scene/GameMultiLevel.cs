@@ -42,6 +42,7 @@ namespace CS.Codes.Scene
         {
             SelfModel.GetInstance().isMultiFight = true;
             SelfModel.GetInstance().isGameOver = false;
+            SelfModel.GetInstance().isMouseFight = false;
 
             // Static, so it must be reset here or a finished previous match would stop all
             // spawning at once.
