@@ -38,11 +38,12 @@ namespace Game.Tests
             Assert.Equal(1, upgrades);
 
             Click(panel, "UnloadBtnClickHandle");
-            Assert.Equal(0, self.autoWeapon1Id);
+            Assert.Equal(0, PlayerPrefs.GetInt("testerautoWeapon1Id"));
 
             var locked = Items<MonoAutoWeaponItem>(panel.weaponTransGrid).Single(i => i.isLock);
             locked.gameObject.SendMessage("OnClick");
             Assert.True(panel.unlockPanel.activeSelf);
+            Assert.Equal("0 / 10", panel.gemNumLabel.text);
             Click(panel, "UnlockBtnClickHandle");
             var buy = Find<MonoAutoWeaponBuyPanel>();
             Assert.Equal("50", buy.lblCost.text); // 10 gems at 5 crystals
@@ -50,6 +51,19 @@ namespace Game.Tests
             Assert.Equal(50, PlayerPrefs.GetInt("testertreasure"));
             Assert.Equal("1:30102|2:30201", PlayerPrefs.GetString("testerequipedWeapon"));
             Assert.DoesNotContain(Items<MonoAutoWeaponItem>(panel.weaponTransGrid), i => i.isLock);
+        }
+
+        [Fact]
+        public void WithMoreGemsThanNeededALockedWeaponUnlocksForNoCrystals()
+        {
+            self.InitFromMemory("tester");
+            self.AddGoodsNumById(40001, 12);
+            var panel = OpenTab<MonoAutoWeaponPanel>("AutoWeaponBtnClick");
+            Assert.Equal("12 / 10", panel.gemNumLabel.text);
+            Click(panel, "UnlockBtnClickHandle");
+            Click(Find<MonoAutoWeaponBuyPanel>(), "BtnClickHandle");
+            Assert.Equal(100, self.treasure);
+            Assert.Equal("1:30101", PlayerPrefs.GetString("testerequipedWeapon"));
         }
 
         [Fact]

@@ -163,8 +163,8 @@ namespace CS.Codes.UI
 			if(dictGoods.ContainsKey(goodId)) {
 				gemNumLabel.text = "" + dictGoods[goodId] + " / " + cfgGood.stringOf("parameter1");
 				// costNum becomes the gems still missing, e.g. 10 needed and 3 owned gives 7, and
-				// is passed to the buy panel. It goes negative when more than enough are owned.
-				costNum -= dictGoods[goodId];
+				// is passed to the buy panel. It stays at 0 when more than enough are owned.
+				costNum = Mathf.Max(costNum - dictGoods[goodId], 0);
 				// Dividing by a float avoids integer division; owning more than needed gives a
 				// ratio above 1, which is clamped for the slider.
 				float percent = dictGoods[goodId] / cfgGood.floatOf("parameter1");
@@ -176,9 +176,8 @@ namespace CS.Codes.UI
 				}
 			} else {
 				gemSlider.sliderValue = 0;
-				// With no gems owned costNum stays the full requirement and the label shows only
-				// "0", without the required count.
-				gemNumLabel.text = "0";
+				// With no gems owned costNum stays the full requirement.
+				gemNumLabel.text = "0 / " + cfgGood.stringOf("parameter1");
 			}
 		}
 		
@@ -199,6 +198,7 @@ namespace CS.Codes.UI
 				SetFrameIconPosition();
 				RefreshWeapon();
 			}
+			SelfModel.GetInstance().SaveAutoWeaponToMemory();
 			// Runs after the slot id is set to 0, since RemoveAutoWeapon only destroys models
 			// whose slot id is 0.
 			RemoveAutoWeapon();
