@@ -161,8 +161,8 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 		int count = listCfg.Count;
 		int id = 0;
 		for (int i = 0; i < 8; i++) {
-			// The upper bound of Range(int, int) is excluded, so the id runs from 1 to count - 1.
-			id = UnityEngine.Random.Range(1, count);
+			// Range(int, int) excludes its upper bound, hence the +1: the id runs from 1 to count.
+			id = UnityEngine.Random.Range(1, count + 1);
 
 			DataAdapter dataItem = CfgNormalGoods.GetInstance().GetById(id);
 			MonoRewardItem reward = new MonoRewardItem();
@@ -175,7 +175,7 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 		}
 
 		//稀有礼包单独处理
-		id = UnityEngine.Random.Range(1, CfgRareGoods.GetInstance().count);
+		id = UnityEngine.Random.Range(1, CfgRareGoods.GetInstance().count + 1);
 		MonoRewardItem reward1 = new MonoRewardItem ();
 		DataAdapter dataItem1 = CfgRareGoods.GetInstance().GetById(id);
 		reward1.InitData(dataItem1);

@@ -114,8 +114,13 @@ namespace Game.Tests
             var names = CfgName.GetInstance().GetAll().Select(d => d.stringOf("name")).ToList();
             MonoLogin login = BuildLogin();
             Assert.Contains(login.lblUserName.text, names);
-            Click(login, "SelectNameBtnOnClick");
-            Assert.Contains(login.lblUserName.text, names);
+            var rolled = new HashSet<string>();
+            for (int i = 0; i < 100; i++)
+            {
+                Click(login, "SelectNameBtnOnClick");
+                rolled.Add(login.lblUserName.text);
+            }
+            Assert.Equal(names.ToHashSet(), rolled); // the last name too
             Assert.Equal("icon_shaizhi_02", login.selectBg.spriteName);
 
             string name = login.lblUserName.text;
@@ -172,6 +177,7 @@ namespace Game.Tests
         {
             self.InitFromMemory("tester");
             self.hasDoneScene = 2;
+            self.SaveToMemory(); // as the won level saved it
             EnterHall();
             Assert.True(Shown<MonoChapterPanel>()); // no flag: the chapters stay
             Assert.Equal("获得冰弹x5", Find<MonoGuideRewardPanel>().lblNotice.text);
@@ -179,6 +185,7 @@ namespace Game.Tests
             Assert.True(Shown<MonoWeaponAmmoPanel>());
             Assert.Equal("20002:5", PlayerPrefs.GetString("testerammo"));
 
+            self.InitFromMemory("tester"); // a restart
             EnterHall();
             Assert.False(Shown<MonoGuideRewardPanel>());
         }

@@ -66,6 +66,13 @@ namespace Game.Tests
             self.InitFromMemory("tester");
             EnterHall();
             var grid = Find<MonoNineGridBoxPanel>();
+            var dealt = new HashSet<string>();   // every reward can be dealt, each table's last row too
+            for (int i = 0; i < 40; i++)
+            {
+                grid.DispatchRewards();
+                dealt.UnionWith(grid.listLbl.Select(l => l.text));
+            }
+            Assert.Equal(RewardRows().Select(r => r.stringOf("name")).ToHashSet(), dealt);
             UnityEngine.Random.InitState(2);   // a deal where no pick before the last draws the rare prize (which ends the round)
             MonoNineGridBoxPanel.Open();
             Click(grid, "RefreshBtnClickHandle");

@@ -32,6 +32,7 @@ namespace CS.Codes.UI
             if (openedScene < hasDoneScene)
             {
                 SelfModel.GetInstance().openedScene = hasDoneScene;
+                SelfModel.GetInstance().SaveToMemory();
                 DataAdapter da = CfgStar.GetInstance().GetSingleBy("sceneId", hasDoneScene + "");
                 if (da != null)
                 {

@@ -28,9 +28,9 @@ namespace CS.Codes.UI
 			maxNum = CfgName.GetInstance().GetAll().Count;
 			if(SelfModel.GetInstance().userName == string.Empty)
 			{
-				// Random.Range with ints excludes the upper bound, so id maxNum is never picked
-				// and ids start at 1.
-				int nameId = Random.Range(1, maxNum);
+				// Random.Range with ints excludes the upper bound, hence the +1 so id maxNum can
+				// be picked; ids start at 1.
+				int nameId = Random.Range(1, maxNum + 1);
 				DataAdapter userName = CfgName.GetInstance().GetById(nameId);
 				lblUserName.text = userName.stringOf("name");
 			}
@@ -42,7 +42,7 @@ namespace CS.Codes.UI
 
 		void SelectNameBtnOnClick ()
 		{
-			int nameId = Random.Range(1, maxNum);
+			int nameId = Random.Range(1, maxNum + 1);
 			DataAdapter userName = CfgName.GetInstance().GetById(nameId);
 			lblUserName.text = userName.stringOf("name");
 
