@@ -25,7 +25,7 @@ public class MonoShopGoodsItem : MonoBehaviour
         shopCfg = cfg;
         int type = shopCfg.intOf("type");
         goodsLbl.text = "购买：" + shopCfg.stringOf("name");
-        costLbl.text = "花费：" + shopCfg.intOf("num") + "水晶";
+        costLbl.text = "花费：" + shopCfg.intOf("treasure_cost") + "水晶";
         if (type == TYPE_TREASURE)
         {
             costLbl.text = "花费：" + shopCfg.intOf("num") + "元";

@@ -50,6 +50,7 @@ namespace Game.Tests
             var buy = Find<MonoShopGoodsBuyPanel>();
             var top = Find<MonoTopPanel>();
 
+            Assert.Equal("花费：10水晶", items[0].costLbl.text);
             Click(items[0], "BuyBtnClickHandle");
             Assert.True(buy.gameObject.activeSelf);
             Assert.Equal("10", buy.lblCost.text);
@@ -61,7 +62,7 @@ namespace Game.Tests
             Click(items[2], "BuyBtnClickHandle");
             Click(buy, "BtnClickHandle");
             Assert.Equal((70, 85), (self.force, self.treasure));
-            Assert.Equal("70/100", top.forceLbl.text);
+            Assert.Equal(("70/100", "85"), (top.forceLbl.text, top.gemLbl.text));
             Assert.Equal(85, PlayerPrefs.GetInt("testertreasure"));
             Assert.Equal(70, PlayerPrefs.GetInt("testerforce"));
         }
@@ -99,6 +100,7 @@ namespace Game.Tests
             panel.silentCheckBox.isChecked = false;
             panel.SendMessage("OnCheckboxClick", false);
             Assert.Equal((0.4f, 0.4f), (AudioListener.volume, self.gameVolume));
+            Assert.Equal(0.4f, new CS.Codes.Model.SelfModel().gameVolume); // kept for the next start
 
             panel.musicBar.sliderValue = 0f;
             panel.SendMessage("OnThumbMove", 0f);

@@ -21,7 +21,6 @@ namespace CS.Codes.Model
         const int FRUITION_TYPE_AUTO_WEAPON_LEVEL = 3;
 
         public string userName = string.Empty;
-        public float gameVolume = 1;
 
         // 战斗中的状态，不保存
         public bool isGameOver;
@@ -108,6 +107,19 @@ namespace CS.Codes.Model
         public int guideWeaponStep
         {
             get { return PlayerPrefs.GetInt(userName + "guideWeaponStep", 1); }
+        }
+
+        /// <summary>
+        /// MonoConfigSetPanel sets it as the player moves the volume, so it is saved on every set.
+        /// </summary>
+        public float gameVolume
+        {
+            get { return PlayerPrefs.GetFloat(userName + "gameVolume", 1); }
+            set
+            {
+                PlayerPrefs.SetFloat(userName + "gameVolume", value);
+                PlayerPrefs.Save();
+            }
         }
 
         #region 保存

@@ -55,6 +55,7 @@ namespace CS.Codes.UI
 				SelfModel.GetInstance().treasure -= goodsItemCfg.intOf("treasure_cost");
 				SelfModel.GetInstance().force += goodsItemCfg.intOf("num");
 				MonoTopPanel.GetInstance().RefreshForce();
+				MonoTopPanel.GetInstance().Refresh();
 			}
 			SelfModel.GetInstance().SaveBasicToMemory();
 
