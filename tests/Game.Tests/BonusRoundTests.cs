@@ -15,6 +15,7 @@ namespace Game.Tests
     {
         GameMouseFightLevel level;
         MonoMouseResultPanel result;
+        MonoCountDownPanel countdown;
 
         protected override void BuildScene(string scene)
         {
@@ -26,7 +27,7 @@ namespace Game.Tests
                 (level.dragAreaPanel, level.weaponCoolDownPanel, level.selectAmmoPanel, level.line, level.aimProjector) = WeaponPanels();
                 MakeEnemyPanels();
                 Make<MonoTipsPanel>();
-                Make<MonoCountDownPanel>();
+                countdown = Make<MonoCountDownPanel>();
                 result = Make<MonoMouseResultPanel>();
             }
         }
@@ -57,6 +58,7 @@ namespace Game.Tests
             Assert.IsType<MonoTouShiChe>(GameMouseFightLevel.currWeapon);
             Assert.Equal(20008, GameMouseFightLevel.currWeapon.currAmmoCfg.intOf("id"));
             Engine.Step();   // the fight scene starts
+            Assert.Equal("20", countdown.leftTimeLbl.text);
 
             var enemies = Enemies;
             var stands = CfgMousePos.GetInstance().GetAll().Select(r => r.vector3Of("pos")).ToList();
@@ -86,6 +88,7 @@ namespace Game.Tests
             // Time up: the result panel counts up to the totals; its button goes back to the hall.
             RunUntil(() => result.gameObject.activeSelf, 20 * 30);
             Assert.True(SelfModel.GetInstance().isGameOver);
+            Assert.Equal("0", countdown.leftTimeLbl.text);
             Engine.Run(60);
             Assert.Equal("奖励金币：" + model.totalMoney, result.moneyLbl.text);
             Assert.Equal("奖励水晶：" + model.totalTreasure, result.treasureLbl.text);

@@ -15,13 +15,12 @@ namespace CS.Codes.UI
         
         void Update()
         {
-            // Seconds elapsed since the fight started, rounded up; for mouseTime 10 and 3.2
-            // seconds gone, t is 4 and the label shows 5.
-            int t = Mathf.CeilToInt(Time.time - GameMouseFightLevel.startTime);
-            // Once t reaches mouseTime the label stops updating and keeps its last value.
-            if (t < mouseTime)
+            // Seconds left in the fight, rounded up; for mouseTime 10 and 3.2 seconds gone, t is
+            // 7. It reads 0 as the round ends, and the label then keeps that value.
+            int t = Mathf.CeilToInt(mouseTime - (Time.time - GameMouseFightLevel.startTime));
+            if (t >= 0)
             {
-                leftTimeLbl.text = (mouseTime-1-t).ToString();
+                leftTimeLbl.text = t.ToString();
             }
         }
     }
