@@ -54,8 +54,7 @@ public class MonoSuperAmmoPanel : MonoBehaviour
         {
             treasureObj.SetActive(true);
             superAmmoObj.SetActive(false);
-			// This label is a fixed text and does not follow from SUPER_CONSUME.
-			treasuerLbl.text = "200";
+			treasuerLbl.text = SUPER_CONSUME.ToString();
             isCostSuperAmmo = false;
         } 
     }

@@ -154,6 +154,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(0, 0, 14), Enemies[0].myTrans.position);
             Assert.True(weapon.dragAreaPanel.gameObject.activeSelf);
             MonoSuperAmmoPanel super = MonoSuperAmmoPanel.GetInstance();
+            Assert.Equal("20", super.treasuerLbl.text);
             Click(super, "SuperAmmoBtnClick");
             Click(super, "SuperAmmoBtnClick");
             Assert.Equal(80, Self.treasure);
@@ -231,11 +232,35 @@ namespace Game.Tests
         {
             Self.hasFightGuide = 1;
             Self.autoWeapon1Id = 30101;
+            Self.autoWeapon2Id = 30201;
             PlayLevel(1);
-            MonoAutoWeapon turret = GameLevel.goAutoWeapon1.GetComponent<MonoAutoWeapon>();
+            // The turrets stand at x -4 and 4, the enemies come between them: each faces its own target, its model's
+            // front being its back.
+            foreach (GameObject go in new[] { GameLevel.goAutoWeapon1, GameLevel.goAutoWeapon2 })
+            {
+                MonoAutoWeapon turret = go.GetComponent<MonoAutoWeapon>();
+                RunUntil(() => turret.lastFireTime > 0);
+                Vector3 aim = turret.targetPos - turret.transform.position;
+                Assert.True(Vector3.Angle(-turret.transform.forward, new Vector3(aim.x, 0, aim.z)) < 1);
+            }
             RunUntil(() => Enemies.Any(e => e.hp < e.maxHp));
-            Assert.True(turret.lastFireTime > 0);
-            Assert.NotEqual(Quaternion.identity, turret.transform.rotation);
+        }
+
+        [Fact]
+        public void AnActorsSpeechBubbleFollowsItAndGoesAfterItsDuration()
+        {
+            Self.hasFightGuide = 1;
+            PlayLevel(1);
+            MonoNpcTalk talk = Make<MonoNpcTalk>();
+            RunUntil(() => Enemies.Count > 0);
+            MonoActor enemy = Enemies[0];
+            MonoNpcTalk.NpcTalk("救命", enemy);
+            Transform bubble = talk.transform.GetChild(0);
+            Assert.Equal("救命", bubble.GetComponent<UILabel>().text);
+            Assert.Same(enemy, bubble.GetComponent<MonoBubleupPanel_>().FollowObject);
+            float said = Time.time;
+            RunUntil(() => talk.transform.childCount == 0, 150);
+            Assert.InRange(Time.time - said, 4.5f, 4.6f);
         }
 
         [Fact]

@@ -97,10 +97,12 @@ namespace CS.Codes.Bean.Weapon
             targetPos = target.myTrans.position;
             targetPos.y += target.actorTrueHeight * 0.5f;
             // The rotation is reset before turning, so the turn is absolute; Vector2.Angle has no
-            // sign, so targets on either side give the same turn.
+            // sign, so it is negated for targets on the +x side.
             myTrans.rotation = Quaternion.identity;
             Vector3 dir = targetPos - myTrans.position;
             float angle = Vector2.Angle(Vector2.up, new Vector2(dir.x, dir.z));
+            if (dir.x > 0)
+                angle = -angle;
             transform.Rotate(Vector3.down, angle + 180);
             if (state != WeaponState.attack)
             {
