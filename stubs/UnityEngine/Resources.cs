@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.Resources and TextAsset of the Unity engine: assets read from the Resources folder
 // beside the program. .txt gives a TextAsset, .prefab a template GameObject (each line of the placeholder names a
-// component type to add, or "child NAME" for an empty child), .png a blank Texture2D, .wav an AudioClip.
+// component type to add, or "child NAME [TYPE ...]" for a child holding the named components), .png a blank
+// Texture2D, .wav an AudioClip.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,14 +66,22 @@ namespace UnityEngine
 				if (line.Length == 0) continue;
 				if (line.StartsWith("child "))
 				{
-					new GameObject(line.Substring(6).Trim(), true).transform.parent = go.transform;
+					string[] words = line.Substring(6).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					var child = new GameObject(words[0], true);
+					child.transform.parent = go.transform;
+					foreach (string word in words.Skip(1)) AddComponent(child, word, file);
 					continue;
 				}
-				Type type = FindComponentType(line);
-				if (type == null) Debug.LogError("Resources: no component type " + line + " for " + file);
-				else go.AddComponent(type);
+				AddComponent(go, line, file);
 			}
 			return go;
+		}
+
+		static void AddComponent(GameObject go, string name, string file)
+		{
+			Type type = FindComponentType(name);
+			if (type == null) Debug.LogError("Resources: no component type " + name + " for " + file);
+			else go.AddComponent(type);
 		}
 
 		// By simple class name, in the loaded assemblies that are or use this engine stand-in.

@@ -254,9 +254,17 @@ namespace Game.Tests
             MonoNpcTalk talk = Make<MonoNpcTalk>();
             RunUntil(() => Enemies.Count > 0);
             MonoActor enemy = Enemies[0];
+            Vector3 point = Camera.main.WorldToScreenPoint(enemy.transform.position);
             MonoNpcTalk.NpcTalk("救命", enemy);
             Transform bubble = talk.transform.GetChild(0);
-            Assert.Equal("救命", bubble.GetComponent<UILabel>().text);
+            Assert.Equal(point.x - Screen.width * 0.5f, bubble.localPosition.x, 3);
+            Assert.Equal(point.y - Screen.height * 0.5f, bubble.localPosition.y, 3);
+            UILabel label = bubble.GetComponentInChildren<UILabel>();
+            Assert.Equal("救命", label.text);
+            Assert.Equal(Vector3.one, label.transform.localScale);
+            Vector3 back = bubble.GetComponentInChildren<UISprite>().transform.localScale;
+            Assert.Equal(label.relativeSize.x + 54, back.x, 3);
+            Assert.Equal(label.relativeSize.y + 54, back.y, 3);
             Assert.Same(enemy, bubble.GetComponent<MonoBubleupPanel_>().FollowObject);
             float said = Time.time;
             RunUntil(() => talk.transform.childCount == 0, 150);
