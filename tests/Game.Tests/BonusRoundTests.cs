@@ -106,8 +106,9 @@ namespace Game.Tests
             model.totalMoney = 30;   // what an earlier bonus round paid
             model.totalTreasure = 4;
             StartBonusRound();
+            model.SetMouseTime(30); // the round outlasts its schedule, whose last entry comes at 25 s
             Engine.Step();
-            RunUntil(() => result.gameObject.activeSelf, 21 * 30);
+            RunUntil(() => result.gameObject.activeSelf, 31 * 30);
             Engine.Run(5);
             Assert.Equal("奖励金币：0", result.moneyLbl.text);
             Assert.Equal("奖励水晶：0", result.treasureLbl.text);

@@ -143,8 +143,10 @@ namespace Game.Tests
             Assert.False(weapon.aimProjector.gameObject.activeSelf); // no pull while cooling
             Release();
 
-            // The blast kills both; their drops (5 gold, 2 ice rounds each) collect themselves.
+            // The blast kills both; their drops (5 gold, 2 ice rounds each) collect themselves. A second blast on a
+            // dying one scores and drops nothing more.
             RunUntil(() => Enemies.All(e => e.IsDead));
+            Enemies[0].Hurt(null, 5);
             Assert.Equal("X 1", MonoFightInfoPanel.GetInstance().monsterNumLbl.text);
             RunUntil(() => Self.gold == 10 && Self.GetAmmoNumById(20002) == 4);
             Assert.Contains(20002, Strip());
@@ -228,12 +230,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAgilityBuffSendsEachWalkingEnemyAwayItsOwnWay()
+        {
+            Self.hasFightGuide = 1;
+            PlayLevel(1);
+            RunUntil(() => Enemies.Count == 2 && Enemies.All(e => e.state == MonoActor.ActorState.run));
+            foreach (MonoActor e in Enemies)
+            {
+                Buff_ling_min buff = new Buff_ling_min();
+                buff.Init(CfgBuff.GetInstance().GetById(10));
+                e.AddBuff(buff);
+            }
+            Engine.Step();
+            Assert.All(Enemies, e => Assert.True(Vector3.Distance(e.targetPoint, e.myTrans.position) > 1000));
+        }
+
+        [Fact]
         public void AutoWeapon_ShootsAnEnemyInRange()
         {
             Self.hasFightGuide = 1;
             Self.autoWeapon1Id = 30101;
             Self.autoWeapon2Id = 30201;
             PlayLevel(1);
+            // A turret shoots once its attack clip is attack_time (half) through.
+            MonoAutoWeapon first = GameLevel.goAutoWeapon1.GetComponent<MonoAutoWeapon>();
+            RunUntil(() => first.lastFireTime > 0);
+            Assert.True(first.myAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 > 0.5f);
             // The turrets stand at x -4 and 4, the enemies come between them: each faces its own target, its model's
             // front being its back.
             foreach (GameObject go in new[] { GameLevel.goAutoWeapon1, GameLevel.goAutoWeapon2 })

@@ -85,6 +85,9 @@ namespace CS.Codes.Actor
         /// </summary>
         public override void Hurt(MonoAmmo ammo, int bloodNum)
         {
+            // A dying enemy takes no more hits, so a second blast cannot score or drop again.
+            if (IsDead)
+                return;
             if (ammo != null)
             {
                 // The last player who hit the enemy is recorded as the owner of the kill.
@@ -182,6 +185,13 @@ namespace CS.Codes.Actor
                         // already full.
                         SelfModel.GetInstance().superAmmoNum = Mathf.Clamp(num, 0, 3);
                         MonoSuperAmmoPanel.GetInstance().UpdateSuperAmmoNum();
+                        if (center == Vector3.zero)
+                        {
+                            Vector2 pos = Camera.main.WorldToScreenPoint(myTrans.position);
+                            pos = new Vector2(pos.x - Screen.width * 0.5f,
+                                             pos.y - Screen.height * 0.5f);
+                            center = new Vector3(pos.x * UIRoot.adjustment, pos.y * UIRoot.adjustment, 0);
+                        }
                         MonoDropPanel.AddDrop(cfgDrop, center, index);
                     }
                 }

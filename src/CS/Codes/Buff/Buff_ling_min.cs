@@ -30,7 +30,11 @@ namespace CS.Codes.Buff
         /// </summary>
         public static bool isLeft = false;
         public static bool isHead;
-        public static bool isDo;
+
+        /// <summary>
+        /// Set once this buff has chosen its direction.
+        /// </summary>
+        public bool isDo;
 
         public override void Init(DataAdapter cfg)
         {
@@ -60,9 +64,8 @@ namespace CS.Codes.Buff
                 return;
 
             Vector3 vec=new Vector3(0,0,0);
-            // isDo is static, so a direction is chosen only once across all instances until some
-            // End clears it. On other frames vec stays zero, and the target becomes the actor's
-            // own position.
+            // Each buff chooses its direction on its first Do. On later frames vec stays zero, so
+            // the target is the actor's own position, which an enemy ignores as it keeps running.
             if (!isDo)
             {
                 // Each of the four directions has a 25% chance.
@@ -97,7 +100,7 @@ namespace CS.Codes.Buff
         {
             base.End();
             isDo = false;
-            // Restores the speed captured at Start and clears the shared isDo.
+            // Restores the speed captured at Start and clears isDo.
             target.speed = oldSpeed;
             target.state = MonoActor.ActorState.idle;
         }

@@ -76,7 +76,7 @@ namespace CS.Codes.Scene{
 		public float FACE_CUSTUM_ANGLE = 270;
 
 		private float smoothTime = 0.1f;
-		private float smoothVelocity = 0.5f;
+		private Vector3 smoothVelocity = new Vector3(0.5f, 0.5f, 0.5f);
 
 		void Start(){
 			
@@ -260,11 +260,10 @@ namespace CS.Codes.Scene{
 		void LateUpdate(){
 			if (smooth) {
 				Vector3 focus = new Vector3 (13.9f, 11.2f, -0.2f);
-				// One velocity is shared by all three axes, so each axis's damping affects the
-				// others.
-				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, focus.x, ref smoothVelocity, smoothTime);
-				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, focus.y, ref smoothVelocity, smoothTime);
-				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, focus.z, ref smoothVelocity, smoothTime);
+				// Each axis keeps its own velocity.
+				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, focus.x, ref smoothVelocity.x, smoothTime);
+				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, focus.y, ref smoothVelocity.y, smoothTime);
+				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, focus.z, ref smoothVelocity.z, smoothTime);
 				Camera.main.transform.position = new Vector3 (x, y, z);
 			}
 		}

@@ -290,12 +290,10 @@ namespace CS.Codes.Scene{
 			Debug.Log ("standList.count=="+standList.Count);
 			
 			// Spawns the next scheduled entry once its apptime in seconds since start has passed;
-			// at most one spawn per frame, and only while a stand is free.
-			if (Time.time - startTime > mouseList [createdIndex].floatOf ("apptime")) {
+			// at most one spawn per frame, only while a stand is free and an entry is left.
+			if (createdIndex < mouseList.Count && Time.time - startTime > mouseList [createdIndex].floatOf ("apptime")) {
 				createMonster ();
  
-				// Nothing checks createdIndex against mouseList.Count, so the list must hold
-				// enough entries for the whole mode.
 				createdIndex++;
 			}
  

@@ -52,11 +52,11 @@ namespace CS.Codes.Bean.Weapon
             range = GameLevel.currWeaponCfg.vector2Of("range");
             fireAudio = GameLevel.currWeaponCfg.stringOf("sound_fire");
             attackRange = cfg.floatOf("range");
-            attackTime = cfg.floatOf("attack_rate");
+            attackTime = cfg.floatOf("attack_time");
             state = WeaponState.idle;
             cfgAmmo = CfgAmmo.GetInstance().GetById(cfg.intOf("ammo_id"));
-            // attack_rate is read both as shots per second here and as a percent of the clip for
-            // the fire frame in attackTime; a value of 0 makes the cooldown infinite.
+            // attack_rate is shots per second, and a value of 0 makes the cooldown infinite;
+            // attack_time is the percent of the attack clip at which the shot leaves.
             deltaFireTime = 1f / cfg.floatOf("attack_rate");
             ResetAmmo();
         }
