@@ -28,10 +28,6 @@ namespace UnityEngine
 
 		public float aspect => Screen.width / (float)Screen.height;
 
-		// Unity's view space looks down -z
-		public Matrix4x4 worldToCameraMatrix =>
-			Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-
 		// pixels per world unit at distance 1
 		float Focal => Screen.height * 0.5f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
 

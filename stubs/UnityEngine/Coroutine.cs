@@ -36,10 +36,17 @@ namespace UnityEngine
 		public bool isDone => true;
 		public string error => "no web access in this engine stand-in: " + url;
 		public AssetBundle assetBundle => null;
+		public void Dispose() { }
 	}
 
 	public class AssetBundle : Object
 	{
 		public Object mainAsset { get; internal set; }
+
+		// the loaded assets go too only when asked
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects && mainAsset != null) Destroy(mainAsset);
+		}
 	}
 }

@@ -19,7 +19,6 @@ namespace Game.Tests
 
         protected FightScene()
         {
-            CameraManager.GetInstance(); // GameStart makes it at boot, so it has the camera before any shake
             Engine.SceneBuilder = name =>
             {
                 loaded.Add(name);

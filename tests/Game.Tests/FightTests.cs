@@ -5,6 +5,7 @@ using CS.Codes.Actor;
 using CS.Codes.Bean.Weapon;
 using CS.Codes.Buff;
 using CS.Codes.Config;
+using CS.Codes.Manager;
 using CS.Codes.Model;
 using CS.Codes.Scene;
 using CS.Codes.UI;
@@ -266,6 +267,18 @@ namespace Game.Tests
                 Assert.True(Vector3.Angle(-turret.transform.forward, new Vector3(aim.x, 0, aim.z)) < 1);
             }
             RunUntil(() => Enemies.Any(e => e.hp < e.maxHp));
+        }
+
+        [Fact]
+        public void TheCameraManagerPlacesTheMainCameraAndShakesItToItsOwnLeft()
+        {
+            Transform cam = Camera.main.transform;
+            CameraManager.GetInstance().SetInitLookPosition(new Vector3(0, 0, 10), 30, 20);
+            Vector3 at = Quaternion.Euler(45, 30, 0) * new Vector3(0, 0, -20) + new Vector3(0, 1, 10);
+            Assert.True(Vector3.Distance(at, cam.position) < 0.001f);
+            CameraManager.GetInstance().Shake(1, 5, Vector3.left, 1);
+            Engine.Step();
+            Assert.True(Vector3.Angle(cam.position - at, -cam.right) < 1);
         }
 
         [Fact]

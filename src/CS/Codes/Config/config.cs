@@ -94,7 +94,7 @@ namespace CS.Codes.Config
 		}
 	}
 
-	public class CfgEnemy : MonoBehaviour
+	public class CfgEnemy : BaseCfg
 	{
 		private static CfgEnemy _inst = null;
 		public CfgEnemy()
@@ -130,7 +130,7 @@ namespace CS.Codes.Config
 		}
 	}
 	
-	public class CfgGame : MonoBehaviour
+	public class CfgGame : BaseCfg
 	{	
 		private static CfgGame _inst = null;
 		public CfgGame()

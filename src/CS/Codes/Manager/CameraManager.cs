@@ -97,8 +97,10 @@ namespace CS.Codes.Manager
 			var rotation = Quaternion.Euler(yAngle, xAngle, 0);
 			Vector3 position = rotation * new Vector3(0, 0, -distance) + pos;
 			position.y += 1f;
-			transform.position = position;
-			transform.rotation = rotation;
+			if(cameraTrans == null)
+				cameraTrans = Camera.main.transform;
+			cameraTrans.position = position;
+			cameraTrans.rotation = rotation;
 			Camera.main.fieldOfView = 35;
 		}
 
@@ -177,11 +179,13 @@ namespace CS.Codes.Manager
 			
 			var tempDirection = direction;
 			if (direction == Vector3.left)
-				tempDirection = Camera.main.worldToCameraMatrix.MultiplyPoint3x4(direction);   //左移抖动需要将三维坐标转换为当前三维摄像机的坐标
+				tempDirection = Camera.main.transform.TransformDirection(direction);   //左移抖动沿摄像机自身的左方向（世界坐标）
 			
 			shakeDirection = tempDirection.normalized;
 			shakeDuration = duration;
 
+			if(cameraTrans == null)
+				cameraTrans = Camera.main.transform;
 			cameraTrans.position -= currShakeOffset;
 			currShakeOffset = Vector3.zero;
 		}

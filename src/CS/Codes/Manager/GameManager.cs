@@ -34,7 +34,7 @@ namespace CS.Codes.Manager
 
         void Update()
         {
-            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Home))
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
             {
                 Application.Quit();
             }

@@ -51,6 +51,7 @@ namespace CS.Codes.Manager
             if (string.IsNullOrEmpty(bundle.error))
             {
                 dictRes[path] = (GameObject)bundle.assetBundle.mainAsset;
+                bundle.assetBundle.Unload(false);
             }
             else
             {
@@ -58,6 +59,7 @@ namespace CS.Codes.Manager
                 dictRes[path] = new GameObject("errorWWW:" + path);
                 dictRes[path].transform.parent = gameObject.transform;
             }
+            bundle.Dispose();
         }
     }
 }
