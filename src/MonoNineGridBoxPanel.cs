@@ -305,7 +305,7 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A roll in [0, 10000) above the rare reward's rate grants the rare reward and ends the round
+	/// A roll in [0, 10000) below the rare reward's rate grants the rare reward and ends the round
 	/// at once. Otherwise a common reward is granted and then removed from the list, so it cannot
 	/// come up again this round.
 	/// </summary>
@@ -315,7 +315,7 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 		int tempRom = UnityEngine.Random.Range(0, 10000);
 		string tipString = string.Empty;
 		int lastIndex = listReward.Count - 1;
-		if (tempRom > listReward [lastIndex].rate) {
+		if (tempRom < listReward [lastIndex].rate) {
 			//获得特殊的奖励
 			listSprite [curIndex].spriteName = listReward [lastIndex].iconName;
 			listLbl [curIndex].text = listReward [lastIndex].goodName;

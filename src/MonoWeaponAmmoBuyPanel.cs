@@ -59,15 +59,15 @@ public class MonoWeaponAmmoBuyPanel : MonoBehaviour
         lblName.text = "购买" + ammoCfg.stringOf("name");
         lblNum.text = ammoCfg.stringOf("buy_num");
 
-        // Money price wins when it is above zero; the total is unit cost times buy_num, for
-        // example 5*10 = 50.
-        if (ammoCfg.intOf("money_cost") > 0)
+        // Treasure price wins when it is above zero, as in the item list; the total is unit cost
+        // times buy_num, for example 5*10 = 50.
+        if (ammoCfg.intOf("treasure_cost") > 0)
         {
-            lblCost.text = string.Empty + ammoCfg.intOf("money_cost") * ammoCfg.intOf("buy_num");
+            lblCost.text = string.Empty + ammoCfg.intOf("treasure_cost") * ammoCfg.intOf("buy_num");
         }
         else
         {
-            lblCost.text = string.Empty + ammoCfg.intOf("treasure_cost") * ammoCfg.intOf("buy_num");
+            lblCost.text = string.Empty + ammoCfg.intOf("money_cost") * ammoCfg.intOf("buy_num");
         }
 
         int type = ammoCfg.intOf("type");

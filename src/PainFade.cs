@@ -25,9 +25,9 @@ public class PainFade : MonoBehaviour
 		
 	IEnumerator DoFade(float fadeLength, bool destroyTexture) 
 	{
-		Vector4 tempColorVec = GetComponent<GUITexture>().color;
+		Vector4 tempColorVec = painFadeObj.GetComponent<GUITexture>().color;
 		tempColorVec.w = 0.0f;
-		GetComponent<GUITexture>().color = tempColorVec;
+		painFadeObj.GetComponent<GUITexture>().color = tempColorVec;
 		
 		float time = 0.0f;
 		while(time < fadeLength) 
@@ -35,14 +35,14 @@ public class PainFade : MonoBehaviour
 			time += Time.deltaTime;
 			// Alpha runs from 1 down to 0, clamped; with fadeLength 2 and time 0.5 it is 0.75.
 			tempColorVec.w = Mathf.InverseLerp(fadeLength, 0.0f, time);
-			GetComponent<GUITexture>().color = tempColorVec;
+			painFadeObj.GetComponent<GUITexture>().color = tempColorVec;
 			yield return 0;
 		}
 		
 		Destroy(gameObject);
 		if(destroyTexture) 
 		{
-			Destroy(GetComponent<GUITexture>().texture);
+			Destroy(painFadeObj.GetComponent<GUITexture>().texture);
 		}
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh m;
-		public Mesh mesh { get => m ?? (m = new Mesh()); set => m = value; }
+		public Mesh sharedMesh { get; set; }
 	}
 }

@@ -21,11 +21,13 @@ namespace Game.Tests
         static SelfModel Self => SelfModel.GetInstance();
         static int Hp => FightLevelModel.GetInstance().hp;
         static bool AllAttack => Enemies.All(e => e.state == MonoActor.ActorState.attack);
+        bool weaponGuide;
 
         protected override void BuildScene(string name)
         {
             if (name == "LevelLoading") BuildLoading<LevelLoading>();
             if (name == "GameLevel") BuildLevel();
+            if (name == "GameLevel" && weaponGuide) Make<MonoGuideWeaponPanel>();
         }
 
         static void BuildLevel()
@@ -267,6 +269,48 @@ namespace Game.Tests
                 Assert.True(Vector3.Angle(-turret.transform.forward, new Vector3(aim.x, 0, aim.z)) < 1);
             }
             RunUntil(() => Enemies.Any(e => e.hp < e.maxHp));
+        }
+
+        [Fact]
+        public void LowHpFlashesTheBloodFogWithOneHeartbeat_HealingStopsIt()
+        {
+            Self.hasFightGuide = 1;
+            PlayLevel(1);
+            MonoFightInfoPanel info = MonoFightInfoPanel.GetInstance();
+            AudioManager audio = AudioManager.GetInstance();
+            FightLevelModel.GetInstance().Hurt(17); // from 20 straight to 3, 15%
+            RunUntil(() => info.bloodFog.alpha == 0.8f, 30);
+            Assert.True(audio.IsPlay("heartbeatfast") && !audio.IsPlay("heartbeatslow"));
+            info.SetHp(5, 20);
+            Assert.True(audio.IsPlay("heartbeatslow") && !audio.IsPlay("heartbeatfast"));
+            info.SetHp(20, 20);
+            Assert.False(audio.IsPlay("heartbeatslow") || audio.IsPlay("heartbeatfast"));
+        }
+
+        [Fact]
+        public void TheWeaponGuideShowsAgainInTheNextFightUntilDone()
+        {
+            weaponGuide = true;
+            Self.hasFightGuide = 1;
+            PlayLevel(1);
+            Engine.Step();
+            Assert.True(MonoGuideWeaponPanel.GetInstance().gameObject.activeSelf);
+            Click(MonoLevelTopRightPanel.GetInstance(), "PauseClickHandler");
+            Click(MonoPauseSelectPanel.go.transform, "ReturnBtnClickHandle");
+            Engine.Step();
+            PlayLevel(1);
+            Engine.Step();
+            Assert.True(MonoGuideWeaponPanel.GetInstance().gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void APainFadeTintsItsObjectThenFadesOut()
+        {
+            PainFade fade = new GameObject("fade").AddComponent<PainFade>();
+            fade.painFadeObj = new GameObject("tint");
+            fade.FadeIn(Color.red, 1f);
+            Engine.Run(15);
+            Assert.InRange(fade.painFadeObj.GetComponent<GUITexture>().color.a, 0.4f, 0.6f);
         }
 
         [Fact]

@@ -73,7 +73,8 @@ namespace Game.Tests
                 dealt.UnionWith(grid.listLbl.Select(l => l.text));
             }
             Assert.Equal(RewardRows().Select(r => r.stringOf("name")).ToHashSet(), dealt);
-            UnityEngine.Random.InitState(2);   // a deal where no pick before the last draws the rare prize (which ends the round)
+            // A rate is out of 10000: at 0 no pick before the last draws the rare prize (which ends the round).
+            foreach (DataAdapter rare in CfgRareGoods.GetInstance().GetAll()) rare.arrStrData[rare.dictHead["rate"]] = "0";
             MonoNineGridBoxPanel.Open();
             Click(grid, "RefreshBtnClickHandle");
             Assert.Equal(500, self.gold);

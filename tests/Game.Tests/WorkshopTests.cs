@@ -1,4 +1,5 @@
 using System.Linq;
+using CS.Codes.Config;
 using CS.Codes.UI;
 using UnityEngine;
 using Xunit;
@@ -125,6 +126,13 @@ namespace Game.Tests
             Assert.Equal("20002:10|20005:5", PlayerPrefs.GetString("testerammo"));
             Assert.Equal((900, 90), (PlayerPrefs.GetInt("testergold"), PlayerPrefs.GetInt("testertreasure")));
             Assert.False(Shown<MonoRemindPanel>());
+
+            // With a gold and a crystal price, the buy panel shows the crystal total, as the list does.
+            DataAdapter row = Ammo(panel, 20005).ammoCfg;
+            DataAdapter both = new DataAdapter { dictHead = row.dictHead, arrStrData = (string[])row.arrStrData.Clone() };
+            both.arrStrData[both.dictHead["money_cost"]] = "10";
+            buy.SetPanelInfo(both);
+            Assert.Equal("10", buy.lblCost.text);
         }
 
         [Fact]

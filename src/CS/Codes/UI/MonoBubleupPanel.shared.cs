@@ -82,8 +82,9 @@ namespace CS.Codes.UI
 				
 				if(item.FollowObject == objFollow)
 				{
-					// Destroy takes effect at the end of the frame; OnDestroy then removes the
-					// bubble from the list.
+					// Destroy takes effect at the end of the frame, so the bubble leaves the list
+					// now and a second call in the same frame finds the newer one.
+					_listBubleup.Remove(buble);
 					GameObject.Destroy(buble);
 					return true;
 				}

@@ -68,11 +68,11 @@ namespace CS.Codes.UI
 			
 			if(goFollow != null && mfMeshFilter != null)
 			{
-				float fItemWidth 	= mfMeshFilter.mesh.bounds.size.x * mfMeshFilter.gameObject.transform.lossyScale.x;         
+				float fItemWidth 	= mfMeshFilter.sharedMesh.bounds.size.x * mfMeshFilter.gameObject.transform.lossyScale.x;         
 
-				float fItemHeight 	= mfMeshFilter.mesh.bounds.size.y * mfMeshFilter.gameObject.transform.lossyScale.y;       
+				float fItemHeight 	= mfMeshFilter.sharedMesh.bounds.size.y * mfMeshFilter.gameObject.transform.lossyScale.y;       
 				
-				float fItemDepth 	= mfMeshFilter.mesh.bounds.size.z * mfMeshFilter.gameObject.transform.lossyScale.z;       
+				float fItemDepth 	= mfMeshFilter.sharedMesh.bounds.size.z * mfMeshFilter.gameObject.transform.lossyScale.z;       
 				
 				// The bubble is anchored beside the top of the followed mesh, moved left by its
 				// width and up by its height in world scale.

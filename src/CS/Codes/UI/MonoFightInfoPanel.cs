@@ -74,10 +74,13 @@ namespace CS.Codes.UI
                 isBloodFog = true;
                 _inst.bloodFog.transform.localScale = new Vector3(Screen.width * 1.1f, Screen.height * 1.1f, 0);
                 WAIT_TIME = 0.5f;
+                AudioManager.GetInstance().Stop(17);
                 AudioManager.GetInstance().Play(16, "heartbeatslow", true);
             }
             else if (hp * 1f / maxHp <= 0.15f)
             {
+                isBloodFog = true;
+                _inst.bloodFog.transform.localScale = new Vector3(Screen.width * 1.1f, Screen.height * 1.1f, 0);
                 // Only one heartbeat channel plays at a time, so the slow one is stopped before
                 // the fast one starts.
                 AudioManager.GetInstance().Stop(16);
@@ -86,6 +89,7 @@ namespace CS.Codes.UI
             }
             else
             {
+                AudioManager.GetInstance().Stop(16);
                 AudioManager.GetInstance().Stop(17);
                 isBloodFog = false;
                 _inst.bloodFog.alpha = 0f;

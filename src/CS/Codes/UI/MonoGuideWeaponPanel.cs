@@ -27,6 +27,8 @@ namespace CS.Codes.UI
             go = gameObject;
             _inst = go.GetComponent<MonoGuideWeaponPanel>();
             go.SetActive(false);
+            // A new scene's panel starts closed, whatever the last scene's panel left.
+            isOpen = false;
             // A saved step of 1 shows the guide at scene start.
             if (SelfModel.GetInstance().guideWeaponStep == 1)
             {

@@ -133,9 +133,8 @@ namespace CS.Codes.UI.Bean
 
                     //Current Weapon Ammo
                     DataAdapter currWeaponCfg = GameLevel.currWeaponCfg;
-                    // Matches the id as a substring of the weapon's ammo list, so id 1 also
-                    // matches a list containing 11.
-                    if(currWeaponCfg.stringOf("ammo_id").Contains(goodsId.ToString()))
+                    // Matches the id against each id of the weapon's ammo list.
+                    if(System.Array.IndexOf(currWeaponCfg.intArrayOf("ammo_id"), goodsId) >= 0)
                     {
                         //Refresh Ammo Icon In Game Level 
                         if (have > num)
