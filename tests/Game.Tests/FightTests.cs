@@ -288,7 +288,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWeaponGuideShowsAgainInTheNextFightUntilDone()
+        public void TheWeaponGuideShowsAgainInTheNextFight()
         {
             weaponGuide = true;
             Self.hasFightGuide = 1;
