@@ -105,7 +105,7 @@ namespace CS.Codes.Actor
             }
             if (hp == 0)
             {
-                AudioManager.GetInstance().Play((int)AudioManager.Group.group_12, strDeathAudio, false);
+                AudioManager.GetInstance().Play(AudioManager.LAYER_DEATH, strDeathAudio, false);
                 // Mouse fights only drop loot; multi fights skip both scoring and drops; every
                 // other fight adds score, lowers the remaining monster count and drops.
                 if (SelfModel.GetInstance().isMouseFight)

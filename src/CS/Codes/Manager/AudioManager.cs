@@ -20,12 +20,6 @@ namespace CS.Codes.Manager
 		public const int LAYER_HEART_BEAT_FAST = 17;
 		public const int LAYER_ROLL_MONEY = 18;
 		public const int LAYER_SOUND_EFFECT = 19;
-		// Layers named by their use: the ammo and death groups, the victory/fail effects, the scene
-		// music (on the login music's layer) and the weapon's own sounds.
-		public enum Group { group_11 = LAYER_AMMO, group_12 = LAYER_DEATH }
-		public static class Type { public const int SOUND_EFFECT = LAYER_SOUND_EFFECT; }
-		public static class View { public const int VIEW_FIGHT = LAYER_BACKGROUD; }
-		public static class AudioType { public const int ACTOR = LAYER_WEAPON; }
 		//=================================
 		private static AudioManager _inst = null;
 		private Dictionary<int, AudioSource> dictAudioSource = new Dictionary<int, AudioSource>();

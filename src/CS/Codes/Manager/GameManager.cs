@@ -67,7 +67,7 @@ namespace CS.Codes.Manager
                 SelfModel.GetInstance().RecordFruitionCountTypeKillMonster(1);
                 if (listEnemy.Count == 0 && GameLevel.isAllMonsterCreate && !SelfModel.GetInstance().isGameOver)  //胜利条件
                 {
-                    AudioManager.GetInstance().Play(AudioManager.Type.SOUND_EFFECT, "victory", false);
+                    AudioManager.GetInstance().Play(AudioManager.LAYER_SOUND_EFFECT, "victory", false);
                     FightLevelModel.GetInstance().GrantAward();
                     SelfModel.GetInstance().hasDoneScene = GameLevel.currSceneCfg.intOf("id");
                     SelfModel.GetInstance().RecordPassedLevel(GameLevel.currSceneCfg.intOf("id"), FightLevelModel.GetInstance().star);

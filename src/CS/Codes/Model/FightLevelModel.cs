@@ -54,7 +54,7 @@ namespace CS.Codes.Model
             MonoFightInfoPanel.GetInstance().RefreshScore();
             if (IsDead && !SelfModel.GetInstance().isGameOver)  //失败条件
             {
-                AudioManager.GetInstance().Play(AudioManager.Type.SOUND_EFFECT, "fail", false);
+                AudioManager.GetInstance().Play(AudioManager.LAYER_SOUND_EFFECT, "fail", false);
                 MonoLoseResultPanel.Open();
                 SelfModel.GetInstance().isGameOver = true;
                 foreach (MonoEnemy enemy in GameManager.GetInstance().listEnemy)

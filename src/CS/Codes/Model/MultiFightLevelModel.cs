@@ -42,7 +42,7 @@ namespace CS.Codes.Model
 
             if (IsDead)  //失败条件
             {
-                AudioManager.GetInstance().Play(AudioManager.Type.SOUND_EFFECT, "fail", false);
+                AudioManager.GetInstance().Play(AudioManager.LAYER_SOUND_EFFECT, "fail", false);
                 UI.MonoMultiFightEndPanel.Open();
                 SelfModel.GetInstance().isGameOver = true;
                 SelfModel.GetInstance().SaveToMemory();

@@ -104,7 +104,7 @@ namespace CS.Codes.Scene{
 			// Both timer fields start at zero, so the music plays on the first frame and then
 			// replays every 100 to 110 seconds.
 			if (Time.time - lastPlayTime > deltaPlayTime) {
-				AudioManager.GetInstance ().Play (AudioManager.View.VIEW_FIGHT, "main",false);
+				AudioManager.GetInstance ().Play (AudioManager.LAYER_BACKGROUD, "main",false);
 				deltaPlayTime = Random.Range (100, 110);
 				lastPlayTime = Time.time;
 			}

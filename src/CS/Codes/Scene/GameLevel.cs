@@ -135,7 +135,7 @@ namespace CS.Codes.Scene{
 			InitLightData();
  
 
-			AudioManager.GetInstance().Play(AudioManager.View.VIEW_FIGHT, "chapter1",true);
+			AudioManager.GetInstance().Play(AudioManager.LAYER_BACKGROUD, "chapter1",true);
 
 			//判断战斗引导
 			if (SelfModel.GetInstance ().hasFightGuide == 0) {

@@ -89,7 +89,7 @@ namespace CS.Codes.Scene{
 
 			InitLightData();
  
-			AudioManager.GetInstance().Play(AudioManager.View.VIEW_FIGHT, "chapter1",false);
+			AudioManager.GetInstance().Play(AudioManager.LAYER_BACKGROUD, "chapter1",false);
  
 			MonoEnemy.headInfoPrefab=headInfoPrefab;
 			currWeapon.dragAreaPanel=dragAreaPanel;

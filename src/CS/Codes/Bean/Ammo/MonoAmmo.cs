@@ -93,8 +93,8 @@ namespace CS.Codes.Bean.Ammo
             }
             // Any shell sound still playing in the group is stopped first, so impact sounds do not
             // stack.
-            AudioManager.GetInstance().Stop((int)AudioManager.Group.group_11);
-            AudioManager.GetInstance().Play((int)AudioManager.Group.group_11, triggerAudio, false);
+            AudioManager.GetInstance().Stop(AudioManager.LAYER_AMMO);
+            AudioManager.GetInstance().Play(AudioManager.LAYER_AMMO, triggerAudio, false);
             EffectManager.CreateEffect(cfg.stringOf("attack_effect"), myTrans.position);
             int hitMax = cfg.intOf("hit_max");
             int hitNum = 0;

@@ -38,7 +38,7 @@ namespace CS.Codes.Bean.Weapon
         protected override void ResetPullState()
         {
             base.ResetPullState();
-            AudioManager.GetInstance().Play(AudioManager.AudioType.ACTOR, pullAudioName, false);
+            AudioManager.GetInstance().Play(AudioManager.LAYER_WEAPON, pullAudioName, false);
 
             if (!myAnimation.IsPlaying(PULL_ANI_NAME))
             {
@@ -88,7 +88,7 @@ namespace CS.Codes.Bean.Weapon
         {
             base.Fire();
 
-            AudioManager.GetInstance().Play(AudioManager.AudioType.ACTOR, fireAudio, false);
+            AudioManager.GetInstance().Play(AudioManager.LAYER_WEAPON, fireAudio, false);
 
             state = WEAPON_STATE.LET;
 

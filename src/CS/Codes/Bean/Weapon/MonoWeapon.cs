@@ -236,11 +236,11 @@ namespace CS.Codes.Bean.Weapon
                     if (temp.phase == TouchPhase.Moved)
                     {
                         Vector3 posNow = new Vector3(temp.position.x, temp.position.y, 0);
-                        // A Moved phase at an unchanged position stops the ACTOR sound and counts
+                        // A Moved phase at an unchanged position stops the weapon sound and counts
                         // as no movement.
                         if (lastPullPos == posNow)
                         {
-                            AudioManager.GetInstance().Stop(AudioManager.AudioType.ACTOR);
+                            AudioManager.GetInstance().Stop(AudioManager.LAYER_WEAPON);
                             return false;
                         }
                         lastPullPos = posNow;
