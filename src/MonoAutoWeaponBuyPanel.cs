@@ -54,7 +54,7 @@ public class MonoAutoWeaponBuyPanel : MonoBehaviour {
 
         int _id = cfg.intOf("parameter2");
         DataAdapter weaponCfg = CfgAutoWeapon.GetInstance().GetById(_id);
-        SelfModel.GetInstance().AddEquipedWeaponBySeries((int)weaponCfg.intOf("series"), _id);
+        SelfModel.GetInstance().AddEquipedWeaponBySeries(weaponCfg.intOf("series"), _id);
         MonoAutoWeaponPanel.GetInstance().UpdateAutoWeaponItem();
         //Charge File . Related Update Weapon Icon
         MonoAutoWeaponPanel.GetInstance().SetFrameIconPosition();

@@ -62,9 +62,7 @@ namespace CS.Codes.Manager
 
 		public void PlayOnce(string audioName)
 		{
-			AudioClip temp = (AudioClip)Resources.Load("audio/" + audioName);
-			
-			AudioSource.PlayClipAtPoint(temp, Camera.main.transform.position);
+			AudioSource.PlayClipAtPoint((AudioClip)Resources.Load("audio/" + audioName), Camera.main.transform.position);
 		}
 		
 		public void Play(int layer, string audioName, bool loop)

@@ -15,8 +15,7 @@ namespace CS.Codes.Message
 
         public bool Process(Package p)
         {
-            short head_2 = p.head_2;
-            switch (head_2)
+            switch (p.head_2)
             {
                 case ENTER_ROLE:
                     Debug.Log("收到消息：ENTER_ROLE");

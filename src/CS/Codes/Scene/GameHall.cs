@@ -86,14 +86,14 @@ namespace CS.Codes.Scene{
 		
 		}
 		private void InitMap(){
-			Object objHit=(Object)Resources.Load("Scenes/king_ui");
+			Object objHit=Resources.Load("Scenes/king_ui");
 			GameObject goHit=(GameObject)Instantiate(objHit);
 			goHit.transform.localPosition=Vector3.zero;
 			goHit.transform.localRotation=Quaternion.identity;
 			goHit.layer = 17;
 		}
 		private void InitWeapon(){
-			Object objWeapon=(Object)Resources.Load("Weapones/weapon02");
+			Object objWeapon=Resources.Load("Weapones/weapon02");
 			GameObject goWeapon=(GameObject)Instantiate(objWeapon);
 			goWeapon.transform.position=new Vector3(17f,5.3f,-0.4f);
 			goWeapon.transform.Rotate(new Vector3(0f, 270f, 0f));

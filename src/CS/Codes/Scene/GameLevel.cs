@@ -212,7 +212,7 @@ namespace CS.Codes.Scene{
  
 			foreach (DataAdapter hitAdapter in list) {
 	 
-				Object objHit=(Object)Resources.Load("Hit/"+hitAdapter.stringOf("model"));
+				Object objHit=Resources.Load("Hit/"+hitAdapter.stringOf("model"));
 				GameObject goHit;
 				if (objHit == null) {
 					goHit=new GameObject("hit target");
@@ -303,7 +303,7 @@ namespace CS.Codes.Scene{
 			float habitus=cfgMonster.floatOf("habitus");
 			int[] idleTime=cfgMonster.intArrayOf("idle_time");
  
-			Object objEnemy=(Object)Resources.Load("Enemy/"+model);
+			Object objEnemy=Resources.Load("Enemy/"+model);
 			GameObject goEnemy=(GameObject)Instantiate(objEnemy);
 			goEnemy.layer = 18;
 			goEnemy.transform.position=guankaAdapter.vector3Of("pos");
@@ -335,8 +335,7 @@ namespace CS.Codes.Scene{
 			// idle_time needs at least two entries.
 			actorController.idleTime=Random.Range(idleTime[0], idleTime[1]);
  
-			SmartEnemyAI enemyAI=new SmartEnemyAI(actorController);
-			actorController.ai=enemyAI;
+			actorController.ai=new SmartEnemyAI(actorController);
  
 			actorController.headInfoPanel=headInfoPanel;
 			actorController.listTargetHit=listHit;

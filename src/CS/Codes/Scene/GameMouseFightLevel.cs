@@ -158,7 +158,7 @@ namespace CS.Codes.Scene{
  
 			foreach (DataAdapter hitAdapter in list) {
 	 
-				Object objHit=(Object)Resources.Load("Hit/"+hitAdapter.stringOf("model"));
+				Object objHit=Resources.Load("Hit/"+hitAdapter.stringOf("model"));
 				GameObject goHit;
 				if (objHit == null) {
 					goHit=new GameObject("hit target");
@@ -219,7 +219,7 @@ namespace CS.Codes.Scene{
 			float range = cfgMonster.floatOf ("range");
 			float habitus = cfgMonster.floatOf ("habitus");
 
-			Object objEnemy = (Object)Resources.Load ("Enemy/" + model);
+			Object objEnemy = Resources.Load ("Enemy/" + model);
 			GameObject goEnemy = (GameObject)Instantiate (objEnemy);
 			goEnemy.layer = 18;
 
@@ -256,8 +256,7 @@ namespace CS.Codes.Scene{
 			actorController.hitAniRate=cfgMonster.intOf("hit_recover");
 
 
-			SmartEnemyAI enemyAI = new SmartEnemyAI (actorController);
-			actorController.ai = enemyAI;
+			actorController.ai = new SmartEnemyAI (actorController);
 
 			actorController.headInfoPanel = headInfoPanel;
 			actorController.listTargetHit = listHit;

@@ -66,8 +66,8 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitMap()
         {
-            object res = Resources.Load("Scenes/" + GameLevel.currSceneCfg.stringOf("map_file"));
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            Object res = Resources.Load("Scenes/" + GameLevel.currSceneCfg.stringOf("map_file"));
+            GameObject go = (GameObject)Object.Instantiate(res);
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
             go.layer = 17; //MapRayCast
@@ -82,8 +82,8 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitWeapon()
         {
-            object res = Resources.Load("Weapones/" + GameLevel.currWeaponCfg.stringOf("model"));
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            Object res = Resources.Load("Weapones/" + GameLevel.currWeaponCfg.stringOf("model"));
+            GameObject go = (GameObject)Object.Instantiate(res);
             go.transform.position = GameLevel.weaponPosition;
             go.transform.Rotate(GameLevel.currSceneCfg.vector3Of("weapon_dir"));
             go.transform.localScale = new Vector3(1, 1, 1) * GameLevel.currWeaponCfg.floatOf("habitus");
@@ -129,8 +129,8 @@ namespace CS.Codes.Scene
                 Vector3 dir = GameLevel.currSceneCfg.vector3Of("autoweapon_dir" + i);
                 DataAdapter cfg = CfgAutoWeapon.GetInstance().GetById(autoWeaponId);
                 // Auto weapon models are loaded from the "Enemy/" folder rather than "Weapones/".
-                object res = Resources.Load("Enemy/" + cfg.stringOf("model"));
-                GameObject go = (GameObject)Object.Instantiate((Object)res);
+                Object res = Resources.Load("Enemy/" + cfg.stringOf("model"));
+                GameObject go = (GameObject)Object.Instantiate(res);
                 go.transform.position = pos;
                 go.transform.Rotate(dir);
                 go.transform.localScale = Vector3.one * cfg.floatOf("habitus");

@@ -53,8 +53,8 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitMap()
         {
-            object res = Resources.Load("Scenes/" + GameMouseFightLevel.currSceneCfg.stringOf("map_file"));
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            Object res = Resources.Load("Scenes/" + GameMouseFightLevel.currSceneCfg.stringOf("map_file"));
+            GameObject go = (GameObject)Object.Instantiate(res);
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
             go.layer = 17; //MapRayCast
@@ -68,8 +68,8 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitWeapon()
         {
-            object res = Resources.Load("Weapones/" + GameMouseFightLevel.currWeaponCfg.stringOf("model"));
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            Object res = Resources.Load("Weapones/" + GameMouseFightLevel.currWeaponCfg.stringOf("model"));
+            GameObject go = (GameObject)Object.Instantiate(res);
             // Unlike LevelLoading, no "habitus" scale is applied to this weapon.
             go.transform.position = GameMouseFightLevel.weaponPosition;
             go.transform.Rotate(GameMouseFightLevel.currSceneCfg.vector3Of("weapon_dir"));

@@ -60,8 +60,8 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitMap()
         {
-            object res = Resources.Load("Scenes/" + GameMultiLevel.currSceneCfg.stringOf("map_file"));
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            Object res = Resources.Load("Scenes/" + GameMultiLevel.currSceneCfg.stringOf("map_file"));
+            GameObject go = (GameObject)Object.Instantiate(res);
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
             go.layer = 17; //MapRayCast
@@ -75,10 +75,10 @@ namespace CS.Codes.Scene
         /// </summary>
         private void InitWeapon()
         {
-            object res = Resources.Load("Weapones/" + GameMultiLevel.currWeaponCfg.stringOf("model"));
+            Object res = Resources.Load("Weapones/" + GameMultiLevel.currWeaponCfg.stringOf("model"));
 
             //加载左边武器
-            GameObject go = (GameObject)Object.Instantiate((Object)res);
+            GameObject go = (GameObject)Object.Instantiate(res);
             // The left weapon sits at weapon_pos plus weapon_offset and the right one at
             // weapon_pos minus weapon_offset, matching where GameMultiLevel spawns each player's
             // enemies.
@@ -99,7 +99,7 @@ namespace CS.Codes.Scene
             Object.DontDestroyOnLoad(go);
 
             //加载右边武器
-            go = (GameObject)Object.Instantiate((Object)res);
+            go = (GameObject)Object.Instantiate(res);
             go.transform.position = GameMultiLevel.currSceneCfg.vector3Of("weapon_pos") - GameMultiLevel.currSceneCfg.vector3Of("weapon_offset");
             go.transform.Rotate(GameMultiLevel.currSceneCfg.vector3Of("weapon_dir"));
 

@@ -151,7 +151,7 @@ namespace CS.Codes.UI
         void TwoFightingBtnClick()
         {
             GameMultiLevel.currSceneCfg = CfgMultiScenes.GetInstance().GetById(1);//Which Minifigure
-            GameMultiLevel.currWeaponCfg = CfgWeapon.GetInstance().GetById((int)GameMultiLevel.currSceneCfg.intOf("weapon"));
+            GameMultiLevel.currWeaponCfg = CfgWeapon.GetInstance().GetById(GameMultiLevel.currSceneCfg.intOf("weapon"));
             Application.LoadLevel("MultiLevelLoading");
         }
 

@@ -47,8 +47,7 @@ namespace CS.Codes.UI
         {
             // The target score is reached at 80 percent of the bar; at 800 of 1000 the value is
             // 1.0.
-            float v = FightLevelModel.GetInstance().socre / GameLevel.currSceneCfg.floatOf("score") * 1.25f;
-            this.scoreSlider.sliderValue = v;
+            this.scoreSlider.sliderValue = FightLevelModel.GetInstance().socre / GameLevel.currSceneCfg.floatOf("score") * 1.25f;
 
         }
 

@@ -165,8 +165,7 @@ namespace CS.Codes.UI
             SelfModel.GetInstance().force += GameLevel.currSceneCfg.intOf("mouse_comensation");
             // The bonus round always uses scene config 0 and weapon 10001, not the level the
             // player came from.
-            DataAdapter lvData = CfgScenes.GetInstance().GetById(0);
-            GameMouseFightLevel.currSceneCfg = lvData;
+            GameMouseFightLevel.currSceneCfg = CfgScenes.GetInstance().GetById(0);
             GameMouseFightLevel.currWeaponCfg = CfgWeapon.GetInstance().GetById(10001);
             GameMouseFightLevel.weaponPosition = GameMouseFightLevel.currSceneCfg.vector3Of("weapon_pos");
             Application.LoadLevel("MouseFightLevelLoading");

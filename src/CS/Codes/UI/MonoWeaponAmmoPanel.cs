@@ -202,7 +202,6 @@ namespace CS.Codes.UI
                 MonoWeaponItem item = weapItem.GetComponent<MonoWeaponItem>();
                 item.SetIcon(weapCfg.stringOf("icon"));
                 item.iconLight.SetActive(false);
-                int needStar = weapCfg.intOf("need_star");
                 item.eventReceiver = gameObject;
                 item.weapCfg = weapCfg;
                 listItem.Add(item);

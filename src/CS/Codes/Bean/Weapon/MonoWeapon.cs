@@ -109,7 +109,7 @@ namespace CS.Codes.Bean.Weapon
             touchRange = Mathf.Clamp(cfg.floatOf("touch_range") / 360.0f * Mathf.Min(Screen.width, Screen.height),
                 100, cfg.floatOf("touch_range") / 360.0f * Mathf.Min(Screen.width, Screen.height));
             fireDir = cfg.vector3Of("fire_dir");
-            range = (Vector2)cfg.vector2Of("range");
+            range = cfg.vector2Of("range");
 
             fireAudio = cfg.stringOf("sound_fire");
             pullAudio = cfg.stringArrayOf("sound_drag");

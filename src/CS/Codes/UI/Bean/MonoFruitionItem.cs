@@ -39,12 +39,12 @@ namespace CS.Codes.UI.Bean
             // treasure reward.
             if (cfg.intOf("treasure_award") == 0)
             {
-                lblAward.text = cfg.stringOf("money_award").ToString();
+                lblAward.text = cfg.stringOf("money_award");
                 gotImage.spriteName = "currency_money";
             }
             else
             {
-                lblAward.text = cfg.stringOf("treasure_award").ToString();
+                lblAward.text = cfg.stringOf("treasure_award");
                 gotImage.spriteName = "currency_treasure";
             }
             int i;
