@@ -18,8 +18,8 @@ namespace CS.Codes.Actor
             base.Start();
 
             goHeadInfo = new GameObject("actorName");
-            // The label goes on layer 22 so the UI camera that draws the name panel renders it.
-            goHeadInfo.layer = 22;
+            // The label goes on the UI layer so the UI camera that draws the name panel renders it.
+            goHeadInfo.layer = UIManager.UI_LAYER;
             lblName = goHeadInfo.AddComponent<UILabel>();
             lblName.font = UIManager.GetInstance().uiFont;
             lblName.text = actorName;

@@ -90,7 +90,7 @@ namespace CS.Codes.Scene{
 			GameObject goHit=(GameObject)Instantiate(objHit);
 			goHit.transform.localPosition=Vector3.zero;
 			goHit.transform.localRotation=Quaternion.identity;
-			goHit.layer = 17;
+			goHit.layer = SceneManager.MAP_LAYER;
 		}
 		private void InitWeapon(){
 			Object objWeapon=Resources.Load("Weapones/weapon02");

@@ -248,10 +248,10 @@ namespace CS.Codes.Scene{
 			}
 
 			if (isStartThanks) {
-				currWeapon.myAnimation.Play ("zhuanshen");
+				currWeapon.myAnimation.Play (MonoWeapon.THANKS_ANI_NAME);
 				// Starts the clip slightly past its beginning; smooth then stays on, so the camera
 				// keeps easing toward the fixed focus.
-				currWeapon.myAnimation ["zhuanshen"].normalizedTime = 0.01f;
+				currWeapon.myAnimation [MonoWeapon.THANKS_ANI_NAME].normalizedTime = 0.01f;
 				isStartThanks = false;
 				smooth = true;
 			}
@@ -305,7 +305,7 @@ namespace CS.Codes.Scene{
  
 			Object objEnemy=Resources.Load("Enemy/"+model);
 			GameObject goEnemy=(GameObject)Instantiate(objEnemy);
-			goEnemy.layer = 18;
+			goEnemy.layer = GameManager.ACTOR_LAYER;
 			goEnemy.transform.position=guankaAdapter.vector3Of("pos");
 			goEnemy.transform.localScale=Vector3.one*habitus;
 

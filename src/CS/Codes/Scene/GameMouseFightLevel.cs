@@ -221,7 +221,7 @@ namespace CS.Codes.Scene{
 
 			Object objEnemy = Resources.Load ("Enemy/" + model);
 			GameObject goEnemy = (GameObject)Instantiate (objEnemy);
-			goEnemy.layer = 18;
+			goEnemy.layer = GameManager.ACTOR_LAYER;
 
 			int randomIndex=Random.Range(0,standList.Count);
 			// Indexes mousePosList by stand number, so it needs at least nine rows.

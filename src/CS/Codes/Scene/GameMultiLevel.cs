@@ -74,7 +74,7 @@ namespace CS.Codes.Scene
             this.recordGeneratedMonster = new List<int>();
 
             InitLightData();
-            AudioManager.GetInstance().Play(1, "chapter1", false);
+            AudioManager.GetInstance().Play(AudioManager.LAYER_BACKGROUD, "chapter1", false);
 
             // Static, so every enemy created afterwards shares this prefab for its head info.
             MonoEnemy.headInfoPrefab = this.headInfoPrefab;
@@ -205,7 +205,7 @@ namespace CS.Codes.Scene
             // here as there is for hit targets.
             GameObject goMonster = (GameObject)Instantiate((Object)res);
             // Layer 18 is the MonsterRaycast layer, as named on this line.
-            goMonster.layer = 18; //MonsterRaycast
+            goMonster.layer = GameManager.ACTOR_LAYER; //MonsterRaycast
 
             //位置
             if (aimPlayerId == 1)

@@ -1,5 +1,6 @@
 using CS.Codes.Bean.Weapon;
 using CS.Codes.Config;
+using CS.Codes.Manager;
 using CS.Codes.UI;
 using UnityEngine;
 
@@ -70,7 +71,7 @@ namespace CS.Codes.Scene
             GameObject go = (GameObject)Object.Instantiate(res);
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
-            go.layer = 17; //MapRayCast
+            go.layer = SceneManager.MAP_LAYER; //MapRayCast
             go.SetActive(false);
             // Kept across the scene load and left inactive; the level scene activates it.
             Object.DontDestroyOnLoad(go);

@@ -36,7 +36,7 @@ namespace CS.Codes.UI
 			// 文字
 			GameObject obj = new GameObject("blood");
 			// Layer 22 is set so the label is drawn by the camera for that layer.
-			obj.layer = 22;
+			obj.layer = UIManager.UI_LAYER;
 			UILabel labelBlood = obj.AddComponent<UILabel>();
 			
 			labelBlood.font = this.bloodFont;

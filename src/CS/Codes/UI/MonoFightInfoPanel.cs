@@ -67,14 +67,14 @@ namespace CS.Codes.UI
             time = 1;
             _inst.bloodFog.transform.localPosition = new Vector3(0, 0, 0);
             // Between 15 and 30 percent hp the fog flashes slowly; at 15 percent or lower it
-            // flashes faster on channel 17.
+            // flashes faster with the fast heartbeat.
             if (hp * 1f / maxHp < 0.3f && hp * 1f / maxHp >0.15f)
             {
                 isBloodFog = true;
                 _inst.bloodFog.transform.localScale = new Vector3(Screen.width * 1.1f, Screen.height * 1.1f, 0);
                 WAIT_TIME = 0.5f;
-                AudioManager.GetInstance().Stop(17);
-                AudioManager.GetInstance().Play(16, "heartbeatslow", true);
+                AudioManager.GetInstance().Stop(AudioManager.LAYER_HEART_BEAT_FAST);
+                AudioManager.GetInstance().Play(AudioManager.LAYER_HEART_BEAT_SLOW, "heartbeatslow", true);
             }
             else if (hp * 1f / maxHp <= 0.15f)
             {
@@ -82,14 +82,14 @@ namespace CS.Codes.UI
                 _inst.bloodFog.transform.localScale = new Vector3(Screen.width * 1.1f, Screen.height * 1.1f, 0);
                 // Only one heartbeat channel plays at a time, so the slow one is stopped before
                 // the fast one starts.
-                AudioManager.GetInstance().Stop(16);
-                AudioManager.GetInstance().Play(17, "heartbeatfast", true);
+                AudioManager.GetInstance().Stop(AudioManager.LAYER_HEART_BEAT_SLOW);
+                AudioManager.GetInstance().Play(AudioManager.LAYER_HEART_BEAT_FAST, "heartbeatfast", true);
                 WAIT_TIME = 0.2f;
             }
             else
             {
-                AudioManager.GetInstance().Stop(16);
-                AudioManager.GetInstance().Stop(17);
+                AudioManager.GetInstance().Stop(AudioManager.LAYER_HEART_BEAT_SLOW);
+                AudioManager.GetInstance().Stop(AudioManager.LAYER_HEART_BEAT_FAST);
                 isBloodFog = false;
                 _inst.bloodFog.alpha = 0f;
             }

@@ -78,7 +78,7 @@ namespace CS.Codes.UI
 			// again every 100 to 109 seconds.
 			if (Time.time - lastPlayTime > deltaPlayTime)
 			{
-				AudioManager.GetInstance().Play(1,"denglu",false);
+				AudioManager.GetInstance().Play(AudioManager.LAYER_BACKGROUD,"denglu",false);
 				deltaPlayTime = Random.Range(100,110);
 				lastPlayTime = Time.time;
 			}

@@ -79,7 +79,7 @@ namespace CS.Codes.Bean.Weapon
             float force = currPullPercent * (range.y - range.x) + range.x;
             // 计算抛物线
             Vector3 endPoint = line.DrawCurveRay(touchPoint, direction, force, 0,
-                Vector3.down, 0, 10, 0.1f, CURVE_MIN, CURVE_MAX);
+                Vector3.down, 0, GameLevel.GRAVITY, 0.1f, CURVE_MIN, CURVE_MAX);
             // The impact marker is placed at the curve end, held at height 0.1.
             aimProjector.SetPosition(new Vector3(endPoint.x, 0.1f, endPoint.z));
         }
@@ -104,7 +104,7 @@ namespace CS.Codes.Bean.Weapon
 
             ammo.speed = currPullPercent * (range.y - range.x) + range.x;
             ammo.direction = transform.TransformDirection(fireDir);
-            ammo.dropAccelerateSpeed = 10f;
+            ammo.dropAccelerateSpeed = GameLevel.GRAVITY;
             ammo.touchRange = currAmmoCfg.floatOf("touch_range");
             ammo.damageRange = currAmmoCfg.floatOf("damage_range");
             ammo.damage = currAmmoCfg.intArrayOf("damage");
