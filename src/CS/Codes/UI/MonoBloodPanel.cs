@@ -35,7 +35,7 @@ namespace CS.Codes.UI
 		{	
 			// 文字
 			GameObject obj = new GameObject("blood");
-			// Layer 22 is set so the label is drawn by the camera for that layer.
+			// The UI layer is set so the label is drawn by the camera for that layer.
 			obj.layer = UIManager.UI_LAYER;
 			UILabel labelBlood = obj.AddComponent<UILabel>();
 			
