@@ -122,13 +122,13 @@ namespace CS.Codes.UI
 
 
         }
-        void RefreshItemIcon(int index)
+        void RefreshItemIcon(int gameId)
         {
             for (int i = 0; i < listItem.Count; i++)
             {
                 // Assumes mini-game ids run 1, 2, 3 in the same order as the table, so id n
                 // highlights item n-1.
-                if (index == i + 1)
+                if (gameId == i + 1)
                 {
                     listItem[i].smallGameIcon.alpha = 1;
                 }

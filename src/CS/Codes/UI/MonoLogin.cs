@@ -31,8 +31,8 @@ namespace CS.Codes.UI
 				// Random.Range with ints excludes the upper bound, hence the +1 so id maxNum can
 				// be picked; ids start at 1.
 				int nameId = Random.Range(1, maxNum + 1);
-				DataAdapter userName = CfgName.GetInstance().GetById(nameId);
-				lblUserName.text = userName.stringOf("name");
+				DataAdapter nameCfg = CfgName.GetInstance().GetById(nameId);
+				lblUserName.text = nameCfg.stringOf("name");
 			}
 			else
 			{
@@ -43,8 +43,8 @@ namespace CS.Codes.UI
 		void SelectNameBtnOnClick ()
 		{
 			int nameId = Random.Range(1, maxNum + 1);
-			DataAdapter userName = CfgName.GetInstance().GetById(nameId);
-			lblUserName.text = userName.stringOf("name");
+			DataAdapter nameCfg = CfgName.GetInstance().GetById(nameId);
+			lblUserName.text = nameCfg.stringOf("name");
 
 			selectBg.spriteName = "icon_shaizhi_02";
 		}

@@ -20,7 +20,7 @@ namespace CS.Codes.UI
         private bool[] listFlag = new bool[7];
         private bool isOpenEnd;
         public UISprite spLose;
-        private float spLoseAlpha;
+        private float spLoseTime;
 
         void Start()
         {
@@ -44,7 +44,7 @@ namespace CS.Codes.UI
             _inst.listTrans[6].localPosition = new Vector3(-1000f, -232, 0);
 
             isOpen = false;
-            spLoseAlpha = 0f;
+            spLoseTime = 0f;
         }
 
         public static void Open()
@@ -77,13 +77,13 @@ namespace CS.Codes.UI
             }
             // The lose sprite runs for 4.5 seconds: fade in over the first second, hold until 3.5,
             // fade out over the last second. At 4.0 seconds the alpha is 0.5.
-            if (spLoseAlpha<4.5f)
+            if (spLoseTime<4.5f)
             {
-                spLoseAlpha += Time.deltaTime;
+                spLoseTime += Time.deltaTime;
                 // After the last step the value is at least 4.5 and 4.5 minus it can go below
                 // zero, so the line after this pins the alpha to zero.
-                spLose.alpha = (spLoseAlpha < 1) ? (spLoseAlpha) : (spLoseAlpha > 3.5f) ? (4.5f - spLoseAlpha):(1);
-                if (spLoseAlpha >= 4.5f)
+                spLose.alpha = (spLoseTime < 1) ? (spLoseTime) : (spLoseTime > 3.5f) ? (4.5f - spLoseTime):(1);
+                if (spLoseTime >= 4.5f)
                 {
                     spLose.alpha = 0;
                 }

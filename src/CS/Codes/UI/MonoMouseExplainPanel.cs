@@ -23,7 +23,7 @@ namespace CS.Codes.UI
         private static MonoMouseExplainPanel _inst = null;
         private bool isStarting;
         private bool isTitleAlphaing;
-        private bool isBtnAlphaing;
+        private bool isBtnScaling;
         private float needWaitTime;
         private bool isOpenEnd;
         private bool isFalling;
@@ -38,7 +38,7 @@ namespace CS.Codes.UI
             costLbl.text = "开始关卡金币消耗：" + GameLevel.currSceneCfg.intOf("mouse_cost");
             isStarting = false;
             isTitleAlphaing = false;
-            isBtnAlphaing = false;
+            isBtnScaling = false;
             contentTrans.localPosition = new Vector3(0, 1000f, 0);
             returnBtn.localScale = new Vector3(1, 1, 1);
             startBtn.localScale = new Vector3(1, 1, 1);
@@ -56,7 +56,7 @@ namespace CS.Codes.UI
             _inst.isOpenEnd = false;
             _inst.isTitleAlphaing = true;
             _inst.isFalling = false;
-            _inst.isBtnAlphaing = false;
+            _inst.isBtnScaling = false;
             // Buttons start at zero scale and grow in steps of 0.2 during the last stage.
             _inst.returnBtn.localScale = new Vector3(0, 0, 0);
             _inst.startBtn.localScale = new Vector3(0, 0, 0);
@@ -120,10 +120,10 @@ namespace CS.Codes.UI
                     {
                         contentTrans.localPosition = new Vector3(0, -5, 0);
                         isShakeDown = false;
-                        isBtnAlphaing = true;
+                        isBtnScaling = true;
                     }
                 }
-                else if (isBtnAlphaing)
+                else if (isBtnScaling)
                 {
                     // Snaps content to the centre before the buttons grow, ending the bounce at
                     // -50, then 30, then -5, then 0.
@@ -135,7 +135,7 @@ namespace CS.Codes.UI
                     _inst.returnBtn.localScale += new Vector3(0.2f, 0.2f, 0.2f);
                     if (_inst.startBtn.localScale.x>=1)
                     {
-                        isBtnAlphaing = false;
+                        isBtnScaling = false;
                         isStarting = false;
                         isOpenEnd = true;
                     }

@@ -9,7 +9,7 @@ namespace CS.Codes.UI
 		public static GameObject go;
 		private static MonoPauseSelectPanel _inst = null;
 		private Vector3 destinationPos = new Vector3(0f, 0f, 0f);
-		private Vector3 dataPos = new Vector3(0, 200f, 0);
+		private Vector3 slideSpeed = new Vector3(0, 200f, 0);
 		
 		void Start () {
 			_inst = GetComponent<MonoPauseSelectPanel>();
@@ -54,7 +54,7 @@ namespace CS.Codes.UI
 			// Start already puts it at the origin, so this only moves it if something else shifts
 			// it.
 			if ((go.transform.localPosition - destinationPos).magnitude > 1f) {
-				go.transform.localPosition = go.transform.localPosition - Time.deltaTime * dataPos;
+				go.transform.localPosition = go.transform.localPosition - Time.deltaTime * slideSpeed;
 			}
 		}
 	}

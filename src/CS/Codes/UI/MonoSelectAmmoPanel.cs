@@ -16,7 +16,7 @@ namespace CS.Codes.UI
 		public GameObject ammoPrefab;
 		public GameObject frameIcon;
 		public MonoWeapon currWeapon;
-		private Transform myTrans;
+		private Transform gridTrans;
 		private float currSpeed;
 		private bool isInertia;
 		private float endPosition;
@@ -25,7 +25,7 @@ namespace CS.Codes.UI
 		public UIGrid grid;
 
 		void Start () {
-			myTrans = grid.transform;
+			gridTrans = grid.transform;
             ResetAll();
         }
 
@@ -43,7 +43,7 @@ namespace CS.Codes.UI
 			endPosition = -grid.cellWidth * 2.5f;
 			SetSelected(0);
 			UpdateAmmoNum(0);
-			myTrans.transform.localPosition = new Vector3(endPosition, myTrans.transform.localPosition.y, 0);
+			gridTrans.localPosition = new Vector3(endPosition, gridTrans.localPosition.y, 0);
 
 			//处理背景
 			UISprite[] sprites = gameObject.GetComponentsInChildren<UISprite>();
@@ -120,7 +120,7 @@ namespace CS.Codes.UI
 				return;
 			}
 			if (isInertia) {
-				Vector3 myPosition = myTrans.transform.localPosition;
+				Vector3 myPosition = gridTrans.localPosition;
 				if (currSpeed == 0) {
 					// Snap speed is (450 - |distance|) * 2 with the distance capped at 400. So it
 					// is 900 when the strip is next to its target and 100 at 400 or more away,
@@ -138,7 +138,7 @@ namespace CS.Codes.UI
 					} else {
 						myPosition.x += speed*Time.deltaTime;
 					}
-					myTrans.transform.localPosition = myPosition;
+					gridTrans.localPosition = myPosition;
 				} else {
 					// Speed decays by 7 * deltaTime per frame. Past a bound, the strip instead
 					// moves toward a point 100 units beyond that bound at 20 times the gap per
@@ -160,7 +160,7 @@ namespace CS.Codes.UI
 							myPosition.x += value*Time.deltaTime*20;
 						}
 					}
-					myTrans.transform.localPosition = myPosition;
+					gridTrans.localPosition = myPosition;
 					// Once the fling is slow or nearly stopped, the strip snaps to the nearest
 					// cell and selects it. Starting endPosition at 99999 lets the first cell win
 					// the comparison.

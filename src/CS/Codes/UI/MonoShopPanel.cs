@@ -49,15 +49,15 @@ namespace CS.Codes.UI
 
             listItem.Clear();
 			List<DataAdapter> list = CfgShop.GetInstance().GetAll();
-			foreach (DataAdapter weapCfg in list)
+			foreach (DataAdapter shopCfg in list)
             {
                 GameObject item = Instantiate(itemPrefab) as GameObject;
                 item.transform.parent = transGrid;
                 item.transform.localScale = Vector3.one;
                 item.transform.localPosition = Vector3.back;
-                MonoShopGoodsItem s = item.GetComponent<MonoShopGoodsItem>();
-                s.InitItem(weapCfg);
-                listItem.Add(s);
+                MonoShopGoodsItem goodsItem = item.GetComponent<MonoShopGoodsItem>();
+                goodsItem.InitItem(shopCfg);
+                listItem.Add(goodsItem);
             }
             // With no rows there is nothing to lay out, so the grid and drag bounds stay as they
             // are.

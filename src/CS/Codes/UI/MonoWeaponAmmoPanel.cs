@@ -49,9 +49,9 @@ namespace CS.Codes.UI
             // ammo_id holds ids separated by '|', such as "20001|20002"; int.Parse throws on any
             // part that is not a number.
             string[] ammoIdStrArray = weapCfg.stringOf("ammo_id").Split('|');
-            foreach (string itemName in ammoIdStrArray)
+            foreach (string idStr in ammoIdStrArray)
             {
-                int id = int.Parse(itemName);
+                int id = int.Parse(idStr);
                 // Id 20007 is never listed as an ammo row.
                 if (id == 20007)
                 {

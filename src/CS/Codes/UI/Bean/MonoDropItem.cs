@@ -30,9 +30,9 @@ namespace CS.Codes.UI.Bean
         private float FADE_IN_TIME = 0.3f;
         private float startTime;
 
-        private bool isClick;
+        private bool isCollected;
 
-        private float DELAY_TIME;
+        private float startDelay;
 
         private bool isFadeIning;
         private bool isUping;
@@ -74,7 +74,7 @@ namespace CS.Codes.UI.Bean
             }
             // Once collected the item only fades; at 3 alpha per second it is gone in about a
             // third of a second.
-            if (isClick)
+            if (isCollected)
             {
                 spIcon.alpha -= Time.deltaTime * 3;
                 if (spIcon.alpha <= 0)
@@ -100,7 +100,7 @@ namespace CS.Codes.UI.Bean
 
             // The rise lasts 1.5 s plus this item's own delay, so staggered items end staggered
             // too; item 2 rises until 2.5 s after Start.
-            if (Time.time - startTime <= 1.5f + DELAY_TIME)
+            if (Time.time - startTime <= 1.5f + startDelay)
             {
                 myTrans.localScale += Time.deltaTime * Vector3.one * 0.2f;
                 myTrans.localPosition = new Vector3(v.x, v.y + Time.deltaTime * 65, v.z);
@@ -115,9 +115,9 @@ namespace CS.Codes.UI.Bean
         {
             // Guards against granting the reward twice, since collection can come from both a tap
             // and the timeout.
-            if (!isClick)
+            if (!isCollected)
             {
-                isClick = true;
+                isCollected = true;
                 AudioManager.GetInstance().Play(13, cfg.stringOf("pick_sound"), false);
                 if (dropType == DropType.gold)
                 {
@@ -165,7 +165,7 @@ namespace CS.Codes.UI.Bean
             this.delayTime = 0.5f * index;
             // Kept apart from delayTime, which counts down to zero, so Update can still stretch
             // the rise by the original delay.
-            this.DELAY_TIME = this.delayTime;
+            this.startDelay = this.delayTime;
             switch (dropType)
             {
                 case DropType.gold:

@@ -47,12 +47,12 @@ namespace CS.Codes.UI.Bean
                 lblAward.text = cfg.stringOf("treasure_award");
                 gotImage.spriteName = "currency_treasure";
             }
-            int i;
-            bool b;
-            SelfModel.GetInstance().GetFruitionInfo(cfg.intOf("id"), out i, out b);
-            lblDesc.text = cfg.stringOf("description") + i + "/" + cfg.stringOf("condition");
+            int count;
+            bool isGetAward;
+            SelfModel.GetInstance().GetFruitionInfo(cfg.intOf("id"), out count, out isGetAward);
+            lblDesc.text = cfg.stringOf("description") + count + "/" + cfg.stringOf("condition");
             //Get Award
-            if (b)
+            if (isGetAward)
             {
                 goBtnGetAward.isEnabled = false;
                 listBg.spriteName = "fruition_bar";
@@ -60,7 +60,7 @@ namespace CS.Codes.UI.Bean
                 return;
             }
             //Get Award
-            if (i >= cfg.intOf("condition"))
+            if (count >= cfg.intOf("condition"))
             {
                 
                 goBtnGetAward.isEnabled = true;
