@@ -176,14 +176,14 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 
 		//稀有礼包单独处理
 		id = UnityEngine.Random.Range(1, CfgRareGoods.GetInstance().count + 1);
-		MonoRewardItem reward1 = new MonoRewardItem ();
-		DataAdapter dataItem1 = CfgRareGoods.GetInstance().GetById(id);
-		reward1.InitData(dataItem1);
+		MonoRewardItem rareReward = new MonoRewardItem ();
+		DataAdapter rareCfg = CfgRareGoods.GetInstance().GetById(id);
+		rareReward.InitData(rareCfg);
 		
-		listReward.Add(reward1);
+		listReward.Add(rareReward);
 		
-		listSprite[8].spriteName = reward1.iconName;
-		listLbl[8].text = reward1.goodName;
+		listSprite[8].spriteName = rareReward.iconName;
+		listLbl[8].text = rareReward.goodName;
 	}
 
 	public void DispatchAllRewardsIcon() {
@@ -312,10 +312,10 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 	private void GetRewardByClickHandle(int curIndex) {
 		listBtnClick [curIndex] = false;
 
-		int tempRom = UnityEngine.Random.Range(0, 10000);
+		int roll = UnityEngine.Random.Range(0, 10000);
 		string tipString = string.Empty;
 		int lastIndex = listReward.Count - 1;
-		if (tempRom < listReward [lastIndex].rate) {
+		if (roll < listReward [lastIndex].rate) {
 			//获得特殊的奖励
 			listSprite [curIndex].spriteName = listReward [lastIndex].iconName;
 			listLbl [curIndex].text = listReward [lastIndex].goodName;
@@ -333,7 +333,7 @@ public class MonoNineGridBoxPanel : MonoBehaviour {
 			// Taking the roll modulo lastIndex picks only common entries, from 0 to lastIndex - 1,
 			// and never the rare entry at the end. Example: with 8 commons left, lastIndex is 8
 			// and a roll of 4213 picks entry 5.
-			randItem = tempRom % (lastIndex);
+			randItem = roll % (lastIndex);
 		}
 
 		listSprite[curIndex].spriteName = listReward[randItem].iconName;

@@ -44,7 +44,7 @@ public class MonoSuperAmmo : MonoAmmo
 
     protected override void OnTrigger()
     {
-        int hitNum = 0;
+        int killNum = 0;
         int killScore = 0;
         EffectManager.CreateEffect("unique_skill_hit", myTrans.position);
         //爆炸
@@ -63,17 +63,16 @@ public class MonoSuperAmmo : MonoAmmo
                 if (item.IsDead)
                 {
                     killScore += item.score;
-                    // hitNum counts kills only, which is what the bonus below uses.
-                    hitNum++;
+                    killNum++;
                     continue;
                 }
             }
         }
-        if (hitNum > 1)
+        if (killNum > 1)
         {
-            FightLevelModel.GetInstance().killMonsterScore += (int)(killScore * (hitNum - 1) * 0.05f);
+            FightLevelModel.GetInstance().killMonsterScore += (int)(killScore * (killNum - 1) * 0.05f);
         }
-        if (hitNum >= 3)
+        if (killNum >= 3)
         {
             FightLevelModel.GetInstance().tripleKillCount++;
         }

@@ -59,7 +59,7 @@ public class MonoSuperAmmoPanel : MonoBehaviour
         } 
     }
 
-    private int superAmmoNum, roleIndx;
+    private int shotNum, roleIndx;
     private string currDialog;
     private bool isFiring = false, isDialog;
     private float stopPosX;
@@ -135,12 +135,12 @@ public class MonoSuperAmmoPanel : MonoBehaviour
         superAmmoProgressBar.sliderValue = 1f;
         UpdateSuperAmmoNum();
         DataAdapter uniqueskill = CfgUniqueSkill.GetInstance().GetById(FightLevelModel.GetInstance().chapter);
-        superAmmoNum = uniqueskill.intOf("num");
+        shotNum = uniqueskill.intOf("num");
         skillTime = uniqueskill.floatOf("skill_time");
         coolDownTime = uniqueskill.floatOf("cool_down"); ;
         // First wave fires num/3 shots; with num 10 it fires 3 here and 6 later, because integer
         // division drops the remainder.
-        for (int i = 0; i < superAmmoNum / 3; i++)
+        for (int i = 0; i < shotNum / 3; i++)
         {
             Fire();
         }
@@ -153,7 +153,7 @@ public class MonoSuperAmmoPanel : MonoBehaviour
         // The second wave fires once a third of skill_time has passed since the first.
         if (Time.time - lastTime > skillTime / 3 && isFiring)
         {
-            for (int i = 0; i < (superAmmoNum / 3) * 2; i++)
+            for (int i = 0; i < (shotNum / 3) * 2; i++)
             {
                 Fire();
             }

@@ -35,7 +35,7 @@ namespace CS.Codes.AI
                 target = FindTarget();
             if (target == null)
                 return;
-            if (actor.WaterLevelDistanceWith(target.position) <= actor.range)
+            if (actor.HorizontalDistanceTo(target.position) <= actor.range)
             {
                 actor.Attack();
             }
@@ -67,7 +67,7 @@ namespace CS.Codes.AI
             float distance = float.MaxValue;
             foreach (Transform hit in actor.listTargetHit)
             {
-                float d = actor.WaterLevelDistanceWith(hit.position);
+                float d = actor.HorizontalDistanceTo(hit.position);
                 if (d < distance)
                 {
                     distance = d;

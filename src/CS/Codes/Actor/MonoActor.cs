@@ -315,7 +315,7 @@ namespace CS.Codes.Actor
             mainColor = color;
         }
 
-        public float WaterLevelDistanceWith(Vector3 pos)
+        public float HorizontalDistanceTo(Vector3 pos)
         {
             return Vector2.Distance(new Vector2(myTrans.position.x, myTrans.position.z), new Vector2(pos.x, pos.z));
         }

@@ -34,7 +34,7 @@ namespace CS.Codes.Buff
         /// <summary>
         /// Set once this buff has chosen its direction.
         /// </summary>
-        public bool isDo;
+        public bool isDirectionChosen;
 
         public override void Init(DataAdapter cfg)
         {
@@ -66,7 +66,7 @@ namespace CS.Codes.Buff
             Vector3 vec=new Vector3(0,0,0);
             // Each buff chooses its direction on its first Do. On later frames vec stays zero, so
             // the target is the actor's own position, which an enemy ignores as it keeps running.
-            if (!isDo)
+            if (!isDirectionChosen)
             {
                 // Each of the four directions has a 25% chance.
                 int num = UnityEngine.Random.Range(0, 100);
@@ -86,7 +86,7 @@ namespace CS.Codes.Buff
                 {
                     vec = new Vector3(0, 0, -1);
                 }
-                isDo = true;
+                isDirectionChosen = true;
             }          
 
             vec *= 10000;
@@ -99,8 +99,8 @@ namespace CS.Codes.Buff
         public override void End()
         {
             base.End();
-            isDo = false;
-            // Restores the speed captured at Start and clears isDo.
+            isDirectionChosen = false;
+            // Restores the speed captured at Start and clears isDirectionChosen.
             target.speed = oldSpeed;
             target.state = MonoActor.ActorState.idle;
         }

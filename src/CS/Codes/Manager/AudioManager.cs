@@ -41,9 +41,9 @@ namespace CS.Codes.Manager
 		{
 			if (_inst == null)
 			{
-				GameObject temp = new GameObject("_AudioManager");
-				_inst = temp.AddComponent<AudioManager>();
-				DontDestroyOnLoad(temp);
+				GameObject go = new GameObject("_AudioManager");
+				_inst = go.AddComponent<AudioManager>();
+				DontDestroyOnLoad(go);
 			}
 			return _inst;
 		}
@@ -81,10 +81,10 @@ namespace CS.Codes.Manager
 			
 			if (!dictAudioSource.ContainsKey(layer))
 			{
-				GameObject temp = new GameObject("AudioSource_" + layer);
-				DontDestroyOnLoad(temp);
-				dictAudioSource[layer] = temp.AddComponent<AudioSource>();
-				temp.transform.parent = gameObject.transform;
+				GameObject go = new GameObject("AudioSource_" + layer);
+				DontDestroyOnLoad(go);
+				dictAudioSource[layer] = go.AddComponent<AudioSource>();
+				go.transform.parent = gameObject.transform;
 			}
 			
 			// The same clip already playing on this layer is left running, so repeated calls don't

@@ -32,9 +32,9 @@ namespace CS.Codes.Model
             return _inst;
         }
 
-        public void SetMouseTime( float arg)
+        public void SetMouseTime( float time)
         {
-            mouseTime = arg;
+            mouseTime = time;
         }
 
         public float GetMouseTime()

@@ -80,7 +80,7 @@ namespace CS.Codes.Other {
 
 			curve_direction = curve_direction.normalized;
 
-			int tmp = 0;
+			int sampleCount = 0;
 
 			// Bounds are strict on every axis; a start on or outside the box yields a list holding
 			// only the start.
@@ -97,11 +97,11 @@ namespace CS.Codes.Other {
 				speed += accelerate_speed*sample_interval;
 
 				curve_speed += curve_accelerate_speed*sample_interval;
-				tmp++;
+				sampleCount++;
 				// Guards against a path that never leaves the box, for example zero speeds; with
 				// sample_interval 0.02, 1000 steps cover 20 seconds of travel.
-				if (tmp > MAX_SAMPLE_COUNT) {
-					throw new System.Exception ("Sample Count="+tmp+",out of MAX_SAMPLE_COUNT="+MAX_SAMPLE_COUNT);
+				if (sampleCount > MAX_SAMPLE_COUNT) {
+					throw new System.Exception ("Sample Count="+sampleCount+",out of MAX_SAMPLE_COUNT="+MAX_SAMPLE_COUNT);
 				}
 			}
 		

@@ -86,11 +86,11 @@ namespace CS.Codes.Scene{
 		
 		}
 		private void InitMap(){
-			Object objHit=Resources.Load("Scenes/king_ui");
-			GameObject goHit=(GameObject)Instantiate(objHit);
-			goHit.transform.localPosition=Vector3.zero;
-			goHit.transform.localRotation=Quaternion.identity;
-			goHit.layer = SceneManager.MAP_LAYER;
+			Object objMap=Resources.Load("Scenes/king_ui");
+			GameObject goMap=(GameObject)Instantiate(objMap);
+			goMap.transform.localPosition=Vector3.zero;
+			goMap.transform.localRotation=Quaternion.identity;
+			goMap.layer = SceneManager.MAP_LAYER;
 		}
 		private void InitWeapon(){
 			Object objWeapon=Resources.Load("Weapones/weapon02");

@@ -207,8 +207,8 @@ namespace CS.Codes.Scene{
 
 			// Chooses from the first eight entries only; the upper bound 8 is excluded, so
 			// "monsters" needs at least eight.
-			int market=Random.Range(0,8);
-			int monsterId = mouseList [createdIndex].intArrayOf ("monsters") [market];
+			int monsterIndex=Random.Range(0,8);
+			int monsterId = mouseList [createdIndex].intArrayOf ("monsters") [monsterIndex];
 			DataAdapter cfgMonster = CfgMonster.GetInstance ().GetById (monsterId);
 
 			string name = cfgMonster.stringOf ("name");

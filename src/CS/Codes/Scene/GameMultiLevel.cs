@@ -306,7 +306,7 @@ namespace CS.Codes.Scene
         private float currBatcheTime;
         private float lastGenerateEnemyTime;
         /// <summary>
-        /// Not used by the code shown here.
+        /// Never used.
         /// </summary>
         private DataAdapter[] arrCfgGuanKa;
         private List<int> recordGeneratedMonster;

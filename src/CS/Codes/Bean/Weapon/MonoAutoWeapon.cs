@@ -120,8 +120,8 @@ namespace CS.Codes.Bean.Weapon
         {
             lastFireTime = Time.time;//开始冷却
             var ammo = Resources.Load("Effect/" + cfgAmmo.stringOf("fly_effect"));
-            GameObject goAmmo = Instantiate(ammo) as GameObject;
-            MonoAutoAmmo autoAmmo = goAmmo.AddComponent<MonoAutoAmmo>();
+            GameObject goShot = Instantiate(ammo) as GameObject;
+            MonoAutoAmmo autoAmmo = goShot.AddComponent<MonoAutoAmmo>();
             autoAmmo.speed = cfgAmmo.floatOf("speed");
             autoAmmo.targetPos = targetPos;
             autoAmmo.touchRange = cfgAmmo.floatOf("touch_range");
@@ -131,7 +131,7 @@ namespace CS.Codes.Bean.Weapon
             autoAmmo.cfg = cfgAmmo;
             // Spawns at a fixed offset of (4, 0.5, 0) in world space from the turret, whatever way
             // it faces.
-            goAmmo.transform.position = myTrans.position + new Vector3(4, 0.5f, 0);
+            goShot.transform.position = myTrans.position + new Vector3(4, 0.5f, 0);
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace CS.Codes.Bean.Weapon
             {
                 // Distance is measured on the water level; only enemies closer than attackRange
                 // count.
-                curDist = item.WaterLevelDistanceWith(pos);
+                curDist = item.HorizontalDistanceTo(pos);
                 if (curDist < distance && !item.IsDead)
                 {
                     distance = curDist;

@@ -16,7 +16,7 @@ namespace CS.Codes.Bean.Weapon
     /// </summary>
     public class MonoTouShiChe : MonoWeapon
     {
-        protected float currRotateX;
+        protected float currRotateY;
         private string pullAudioName;
 
         public override void Start()
@@ -44,15 +44,15 @@ namespace CS.Codes.Bean.Weapon
             {
                 myAnimation.Play(PULL_ANI_NAME);
             }
-            Vector3 point1 = lastPullPos;
+            Vector3 pullPos = lastPullPos;
             // Only dragging below the press point counts as pull. Moving above it clamps to zero,
             // so yDistance is never negative.
-            if (point1.y > touchScreenPoint.y)
+            if (pullPos.y > touchScreenPoint.y)
             {
-                point1.y = touchScreenPoint.y;
+                pullPos.y = touchScreenPoint.y;
             }
-            float xDistance = touchScreenPoint.x - point1.x;
-            float yDistance = touchScreenPoint.y - point1.y;
+            float xDistance = touchScreenPoint.x - pullPos.x;
+            float yDistance = touchScreenPoint.y - pullPos.y;
             if (yDistance != 0 && MonoGuideWeaponPanel.GetInstance() != null)
             {
                 MonoGuideWeaponPanel.GetInstance().SetStep(3);
@@ -67,9 +67,9 @@ namespace CS.Codes.Bean.Weapon
             float rotateAngle = Vector2.Angle(Vector2.up, new Vector2(xDistance, System.Math.Max(yDistance, 1)));
             rotateAngle = xDistance > 0 ? rotateAngle : -rotateAngle;
             // Rotate is relative, so only the change from the previous absolute angle in
-            // currRotateX is applied.
-            transform.Rotate(Vector3.up, rotateAngle - currRotateX);
-            currRotateX = rotateAngle;
+            // currRotateY is applied.
+            transform.Rotate(Vector3.up, rotateAngle - currRotateY);
+            currRotateY = rotateAngle;
 
 
             line.SetStartPoint(touchPoint);
