@@ -238,7 +238,7 @@ namespace CS.Codes.Actor
                             center = new Vector3(pos.x * UIRoot.adjustment, pos.y * UIRoot.adjustment, 0);
                         }
                         MonoDropPanel.AddDrop(cfgDrop, center, index);
-                        if (cfgDrop.intOf("type") == (int)FightLevelModel.GoldOrJewel.金币)
+                        if (cfgDrop.intOf("type") == (int)MonoDropItem.DropType.gold)
                         {
                             // The effect size follows the coin count: one coin, more than ten
                             // coins, or anything in between.

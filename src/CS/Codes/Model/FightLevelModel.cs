@@ -26,14 +26,6 @@ namespace CS.Codes.Model
 
         public int currMaxLevelId;
 
-        /// <summary>
-        /// Values of the drop table's type column; gold is 1, as in MonoDropItem.
-        /// </summary>
-        public enum GoldOrJewel
-        {
-            金币 = 1,
-        }
-
         public static FightLevelModel GetInstance()
         {
             if (_inst == null)

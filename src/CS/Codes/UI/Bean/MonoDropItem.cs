@@ -13,7 +13,7 @@ namespace CS.Codes.UI.Bean
     /// </summary>
     public class MonoDropItem : MonoBehaviour
     {
-        enum DropType
+        public enum DropType
         {
             gold = 1,
             ammo = 2,
