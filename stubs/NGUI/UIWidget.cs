@@ -14,7 +14,7 @@ public class UIWidget : MonoBehaviour
 	public float alpha
 	{
 		get { return mColor.a; }
-		set { Color c = mColor; c.a = value; mColor = c; }
+		set { mColor.a = value; }
 	}
 
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }

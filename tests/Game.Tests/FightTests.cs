@@ -106,7 +106,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "GameLevel" }, loaded);
             Assert.Equal("100%", panel.lbl.text);
             // Built while loading, kept through the load, switched on by the level.
-            Assert.Equal(17, GameLevel.goMap.layer);
+            Assert.Equal(SceneManager.MAP_LAYER, GameLevel.goMap.layer);
             Assert.IsType<MonoTouShiChe>(GameLevel.currWeapon);
             Assert.Equal(new Vector3(0, 2, 0), GameLevel.currWeapon.touchPoint);
             MonoAutoWeapon turret = GameLevel.goAutoWeapon1.GetComponent<MonoAutoWeapon>();

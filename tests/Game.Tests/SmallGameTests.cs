@@ -95,12 +95,12 @@ namespace Game.Tests
             for (int i = 0; i < 9; i++)
             {
                 var held = RewardRows().ToDictionary(r => r.stringOf("name"), Held);
-                int g = self.gold, t = self.treasure;
+                int goldBefore = self.gold, crystalsBefore = self.treasure;
                 Click(grid, "GridBox" + i + "ClidkHandle");
                 DataAdapter row = RewardRows().Find(r => r.stringOf("name") == grid.listLbl[i].text);
                 int kind = row.intOf("type"), num = row.intOf("num");
-                Assert.Equal(g - gold[i] + (kind == 1 ? num : 0), self.gold);
-                Assert.Equal(t - crystals[i] + (kind == 2 ? num : 0), self.treasure);
+                Assert.Equal(goldBefore - gold[i] + (kind == 1 ? num : 0), self.gold);
+                Assert.Equal(crystalsBefore - crystals[i] + (kind == 2 ? num : 0), self.treasure);
                 if (kind > 2) Assert.Equal(held[row.stringOf("name")] + num, Held(row));
                 Assert.Contains(row.stringOf("name"), Find<MonoTipsPanel>().textLbl.text);
             }

@@ -46,8 +46,8 @@ namespace Game.Tests
             foreach (Type t in new[] { typeof(GameManager), typeof(CameraManager), typeof(UIManager), typeof(EffectManager) })
                 Assert.True((UnityEngine.Object)Inst(t).GetValue(null) != null, t.Name + " did not outlive the scene load");
             Assert.Same(start.uiFont, UIManager.GetInstance().uiFont);
-            // Every table but the per-level ones (guanka/story) and the two no file fills is loaded, and with rows where
-            // the jobs read rows.
+            // Every table but the per-level ones (guanka/story) and the two no file fills is loaded, and the tables read
+            // below have rows.
             foreach (Type t in tables.Except(new[] { typeof(CfgLevel), typeof(CfgStory), typeof(CfgEnemy), typeof(CfgGame) }))
                 Assert.True(Inst(t).GetValue(null) != null, t.Name + " not loaded");
             Assert.Equal(5, CfgScenes.GetInstance().count);

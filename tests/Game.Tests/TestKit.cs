@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using CS.Codes.Bean.Weapon;
 using CS.Codes.Manager;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,7 @@ namespace Game.Tests
         static GameTest()
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt"));
-            Animator.stateTags[4] = "attack";
+            Animator.stateTags[(int)MonoAutoWeapon.WeaponState.attack] = "attack";
             foreach (Type t in game.GetTypes())
             {
                 if (t.ContainsGenericParameters) continue;
